@@ -347,7 +347,7 @@ namespace Solvedor
                 // deactivating them, so their objects stay active while off-screen.
                 if (CharacterButtons)
                 {
-                    if (!GameConfigurationExtended.PAUSE_MODE && CharacterManager.state == CharacterManager.cState.onFoot)
+                    if (!GameConfigurationExtended.PAUSE_MODE && CharacterManager.state == CharacterManager.cState.outOfTheCar)
                     {
                         CharacterButtons.transform.position = Vector3.zero;
                     }

@@ -830,8 +830,22 @@ namespace MISANOR.OneClickCarCreator
             }
         }
 
+        /// <summary>
+        /// Makes the loose wheels once, as hidden copies of the wheel meshes placed under the car.
+        /// </summary>
         void CreateFakeWheels()
         {
+            if (fakeWheelList.Count == 0)
+            {
+                for (int i = 0; i < WheelMeshes.Length; i++)
+                {
+                    GameObject fakeWheel = (GameObject)GameObject.Instantiate(WheelMeshes[i]);
+                    fakeWheel.name = WheelMeshes[i].name + "_fake";
+                    fakeWheel.transform.parent = transform;
+                    fakeWheel.SetActive(false);
+                    fakeWheelList.Add(fakeWheel);
+                }
+            }
         }
 
         /// <summary>

@@ -1,0 +1,33 @@
+using System.IO;
+using Solvedor;
+using Xunit;
+
+namespace Tests
+{
+	public class SavedProgressTests
+	{
+		[Fact]
+		public void ConfigSaverWritesAndReadsBackCashAndLists()
+		{
+			using (Run run = new Run(load: false))
+			{
+				ConfigSaver saver = new ConfigSaver();
+				saver.parameters.actualTotalCash = 1234;
+				saver.parameters.listOfUnlockedCars[2] = 1;
+				saver.parameters.listOfDoneMissions[3] = 1;
+				saver.SaveConfig();
+				Assert.True(File.Exists(UnityEngine.Application.persistentDataPath + "SACC_Config_0009.txt"));
+
+				ConfigSaver again = new ConfigSaver();
+				Assert.Equal(1234, again.parameters.actualTotalCash);
+				Assert.Equal(1, again.parameters.listOfUnlockedCars[2]);
+				Assert.Equal(1, again.parameters.listOfDoneMissions[3]);
+				Assert.Equal(0, again.parameters.listOfUnlockedCars[1]);
+				Assert.Equal(1, again.parameters.listOfUnlockedCars[0]);
+				Assert.Equal(1, again.parameters.listOfUnlockedTracks[0]);
+				Assert.Equal(1, again.parameters.listOfUnlockedWeapons[0]);
+				Assert.Equal(1, again.parameters.listOfUnlockedWeapons[1]);
+			}
+		}
+	}
+}
