@@ -5,8 +5,12 @@ namespace Example
 	{
 		static void BuildBoot() { }
 		static void BuildMainMenu() { }
-		static void BuildCity() { }
 		static void BuildWeaponSelection() { }
 		static void BuildIAPScene() { }
+		static void BuildCityCore() { }
+		static void BuildCityTraffic() { }
+		static void BuildCityLife() { }
+		static void BuildCityMissions() { }
+		static void BuildCityScenery() { }
 	}
 }
