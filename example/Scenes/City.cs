@@ -8,6 +8,8 @@ namespace Example
 		static void BuildCity()
 		{
 			BuildCityCore();
+			BuildCityDriving();
+			BuildCityOnFoot();
 			BuildCityTraffic();
 			BuildCityLife();
 			BuildCityMissions();

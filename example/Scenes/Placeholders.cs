@@ -8,6 +8,8 @@ namespace Example
 		static void BuildWeaponSelection() { }
 		static void BuildIAPScene() { }
 		static void BuildCityCore() { }
+		static void BuildCityDriving() { }
+		static void BuildCityOnFoot() { }
 		static void BuildCityTraffic() { }
 		static void BuildCityLife() { }
 		static void BuildCityMissions() { }

@@ -88,7 +88,7 @@ namespace Solvedor
 			{
 				foreach (Transform srcChild in src)
 				{
-					if (srcChild.name == child.name)
+					if (srcChild.gameObject.name == child.gameObject.name)
 					{
 						CopyTransformsRecurse(srcChild, child);
 						break;

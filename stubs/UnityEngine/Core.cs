@@ -34,7 +34,13 @@ namespace UnityEngine
 		static int nextId = 1;
 		readonly int id = nextId++;
 		internal bool destroyed;
-		public string name;
+		string objectName;
+		/// <summary>A component's name is its GameObject's, as in Unity.</summary>
+		public string name
+		{
+			get { return this is Component c && (object)c.go != null ? c.go.objectName : this.objectName; }
+			set { if (this is Component c && (object)c.go != null) { c.go.objectName = value; } else { this.objectName = value; } }
+		}
 		public HideFlags hideFlags;
 
 		public int GetInstanceID() { return this.id; }
@@ -165,7 +171,6 @@ namespace UnityEngine
 			}
 			Component c = (Component)Activator.CreateInstance(type, true);
 			c.go = this;
-			c.name = this.name;
 			this.components.Add(c);
 			c.OnAddedInternal();
 			if (!Engine.building && this.activeInHierarchy) { Engine.Awaken(c); }
@@ -894,7 +899,7 @@ namespace UnityEngine
 			{
 				if (c is Transform || c.destroyed) { continue; }
 				Component n = (Component)Activator.CreateInstance(c.GetType(), true);
-				n.go = go; n.name = go.name;
+				n.go = go;
 				go.components.Add(n);
 				map[c] = n;
 			}

@@ -17,7 +17,7 @@ namespace MISANOR.OneClickCarCreator
 		{
 			foreach (Transform child in parent)
 			{
-				if (child.name == name)
+				if (child.gameObject.name == name)
 				{
 					return child;
 				}
