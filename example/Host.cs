@@ -29,6 +29,7 @@ namespace Example
 			ResetGameStatics();
 			Engine.Reset();
 			if (dataPath != null) { Directory.CreateDirectory(dataPath); Application.persistentDataPath = dataPath.TrimEnd('/') + "/"; }
+			Directory.CreateDirectory(Application.persistentDataPath);
 			Scenes.RegisterAll();
 			if (load) { Engine.LoadScene(0); }
 		}
@@ -90,8 +91,9 @@ namespace Example
 				case "key": Input.PressKey(Key(arg)); break;
 				case "keyup": Input.ReleaseKey(Key(arg)); break;
 				case "axis":
-					string[] a = arg.Split(' ');
-					CrossPlatformInputManager.SetAxis(a[0], float.Parse(a[1], System.Globalization.CultureInfo.InvariantCulture));
+					// The name may hold spaces ("Mouse X"): the value is the last word.
+					int cut = arg.LastIndexOf(' ');
+					CrossPlatformInputManager.SetAxis(arg.Substring(0, cut).Trim(), float.Parse(arg.Substring(cut + 1), System.Globalization.CultureInfo.InvariantCulture));
 					break;
 				case "tilt":
 					Input.acceleration = new Vector3(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture), Input.acceleration.y, Input.acceleration.z);

@@ -56,23 +56,23 @@ public class IAPManager : MonoBehaviour
 		// Indexes 0 to 4 map to five store products. Any other index starts no purchase.
 		if (id == 0) 
 		{
-			OpenIABTest.instance.mPurchaseProduct ("com.examplestudio.game.coinpack1");
+			OpenIABTest.instance.mPurchaseProduct (OpenIABTest.PRODUCT_1_ID);
 		} 
 		else if (id == 1) 
 		{
-			OpenIABTest.instance.mPurchaseProduct ("com.examplestudio.game.coinpack2");
+			OpenIABTest.instance.mPurchaseProduct (OpenIABTest.PRODUCT_2_ID);
 		} 
 		else if (id == 2) 
 		{
-			OpenIABTest.instance.mPurchaseProduct ("com.examplestudio.game.coinpack3");
+			OpenIABTest.instance.mPurchaseProduct (OpenIABTest.PRODUCT_3_ID);
 		}	
 		else if (id == 3) 
 		{
-			OpenIABTest.instance.mPurchaseProduct ("com.examplestudio.game.coinpack4");
+			OpenIABTest.instance.mPurchaseProduct (OpenIABTest.PRODUCT_4_ID);
 		}
 		else if (id == 4) 
 		{
-			OpenIABTest.instance.mPurchaseProduct ("com.examplestudio.game.coinpack5");
+			OpenIABTest.instance.mPurchaseProduct (OpenIABTest.PRODUCT_5_ID);
 		}
 	}
 

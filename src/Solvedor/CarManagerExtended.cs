@@ -135,7 +135,7 @@ namespace Solvedor
         /// </summary>
         private void UpdateTrafficCars()
         {
-            if (timeBetweenTrafficCarsChecks <= 0)
+            if (timeBetweenTrafficCarsChecks <= 0 && trafficCarList.Count > 0)
             {
                 timeBetweenTrafficCarsChecks = 0.1f;
 

@@ -39,6 +39,13 @@ public class DogControl : MonoBehaviour {
 		StartCoroutine("FSMach");
 	}
 
+	// Hiding the dog while the player is in a vehicle stops the coroutine; showing it starts it again.
+	void OnEnable() {
+		if (Player) {
+			StartCoroutine("FSMach");
+		}
+	}
+
 	/// <summary>
 	/// Ticks once per frame for as long as alive is true, and alive is never cleared in this class.
 	/// </summary>

@@ -87,7 +87,7 @@ namespace Solvedor
         Vector3 BlastButtonBasePosition = Vector3.zero;
 
 		float timeBeforeStartAnything = 1;
-		float startIndicatorIndex = -1;
+		float startIndicatorIndex = 3;
 		float counterBetweenStartIndicators = 1;
 		int lastPosition = 99;
 

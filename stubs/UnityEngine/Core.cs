@@ -167,7 +167,7 @@ namespace UnityEngine
 			}
 			foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
 			{
-				foreach (Type t in rc.types) { if (this.GetComponent(t) == null) { this.AddComponent(t); } }
+				foreach (Type t in rc.types) { if (t != type && this.GetComponent(t) == null) { this.AddComponent(t); } }
 			}
 			Component c = (Component)Activator.CreateInstance(type, true);
 			c.go = this;

@@ -354,11 +354,14 @@
 
         /// <summary>
         /// Same steering as HandleObstacle, but aimed at the hit point and always away from it. It
-        /// skips the lock-out check and does not touch the avoidance window or the lock-out.
+        /// opens the same one-second avoidance window, but skips the lock-out check and does not
+        /// set the lock-out.
         /// </summary>
         void HandleWall(RaycastHit hit) {
 
             float distance = Vector3.Distance(this.carController.transform.position, hit.point);
+
+            AvoidOtherCarTime = Time.time + 1;
 
             if (Vector3.Angle(transform.forward, hit.point - transform.position) < 90) {
                 AvoidOtherCarSlowdown = 0.5f;

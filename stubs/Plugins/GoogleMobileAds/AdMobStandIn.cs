@@ -143,11 +143,12 @@ namespace GoogleMobileAds.Api
 
 	public class RewardBasedVideoAd
 	{
-		private static readonly RewardBasedVideoAd instance = new RewardBasedVideoAd();
+		// Made on first use, so each fresh start (the host resets the statics) gets its own.
+		private static RewardBasedVideoAd instance;
 
 		public static RewardBasedVideoAd Instance
 		{
-			get { return instance; }
+			get { return instance ?? (instance = new RewardBasedVideoAd()); }
 		}
 
 		public event EventHandler<EventArgs> OnAdLoaded;

@@ -1,0 +1,31 @@
+// Scene 3, the city, driving part: the cash givers on the route, the terrain whose detail follows
+// the race camera's type, and a chase camera (cameraFollow) on the player's first car. The cars,
+// their skid marks and damage smoke, the race camera and the route come from the core part.
+using Solvedor;
+using UnityEngine;
+
+namespace Example
+{
+	public static partial class Scenes
+	{
+		static void BuildCityDriving()
+		{
+			// One cash giver half way along each side of the route (CarManagerExtended finds them).
+			GameObject cash = Obj("CashGivers");
+			Vector3[] places = { new Vector3(30, 1, 0), new Vector3(130, 1, 150), new Vector3(230, 1, 0), new Vector3(130, 1, -150) };
+			for (int i = 0; i < places.Length; i++)
+			{
+				GameObject giver = Obj("CashGiver_" + i, cash.transform, places[i]);
+				Add<BoxCollider>(giver, b => { b.isTrigger = true; b.size = new Vector3(10, 3, 10); });
+				Add<MeshRenderer>(giver);
+				Add<CashGiver>(giver);
+			}
+
+			Add<TerrainConfigurator>(Add<Terrain>(Obj("Terrain", null, new Vector3(-500, 0, -500))).gameObject);
+
+			GameObject chase = Obj("ChaseCamera", null, new Vector3(2.2f, 4, -6));
+			Add<Camera>(chase);
+			Add<cameraFollow>(chase, f => f.target = City.Cars[0].transform);
+		}
+	}
+}
