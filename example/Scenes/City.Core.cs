@@ -89,14 +89,7 @@ namespace Example
 				Add<BoxCollider>(bone, b => { b.size = new Vector3(0.4f, 0.5f, 0.3f); b.enabled = false; });
 			}
 
-			GameObject hand = Obj("RightHand", player.transform, new Vector3(0.3f, 1.2f, 0.3f));
-			foreach (string weapon in new[] { "remmington", "SC_Assault_Rifle", "UMG_Submachinegun" })
-			{
-				GameObject w = Obj(weapon, hand.transform);
-				Add<MeshRenderer>(w);
-				Add<AudioSource>(w);
-			}
-			Add<MeshRenderer>(Obj("WeaponFlash", hand.transform, new Vector3(0, 0, 0.8f)));
+			WeaponHand(player);
 
 			foreach (string detector in new[] { "KickDetector", "PunchDetector" })
 			{
@@ -118,6 +111,19 @@ namespace Example
 			{
 				Add<AudioSource>(Obj(sound, manager.transform));
 			}
+		}
+
+		/// <summary>The right hand of a character with the three weapons and the muzzle flash MainCharacter looks up.</summary>
+		static void WeaponHand(GameObject character)
+		{
+			GameObject hand = Obj("RightHand", character.transform, new Vector3(0.3f, 1.2f, 0.3f));
+			foreach (string weapon in new[] { "remmington", "SC_Assault_Rifle", "UMG_Submachinegun" })
+			{
+				GameObject w = Obj(weapon, hand.transform);
+				Add<MeshRenderer>(w);
+				Add<AudioSource>(w);
+			}
+			Add<MeshRenderer>(Obj("WeaponFlash", hand.transform, new Vector3(0, 0, 0.8f)));
 		}
 
 		/// <summary>

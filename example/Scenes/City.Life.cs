@@ -92,14 +92,7 @@ namespace Example
 
 			Add<MeshRenderer>(Obj("CameraFocus", police.transform, new Vector3(0, 1, 0)));
 			Obj("CharacterCamera", police.transform, new Vector3(0, 2.5f, -4));
-			GameObject hand = Obj("RightHand", police.transform, new Vector3(0.3f, 1.2f, 0.3f));
-			foreach (string weapon in new[] { "remmington", "SC_Assault_Rifle", "UMG_Submachinegun" })
-			{
-				GameObject w = Obj(weapon, hand.transform);
-				Add<MeshRenderer>(w);
-				Add<AudioSource>(w);
-			}
-			Add<MeshRenderer>(Obj("WeaponFlash", hand.transform, new Vector3(0, 0, 0.8f)));
+			WeaponHand(police);
 			Obj("KickDetector", police.transform, new Vector3(0, 1, 0.8f));
 			Obj("PunchDetector", police.transform, new Vector3(0, 1, 0.8f));
 			Add<AudioSource>(Obj("LootSound", police.transform));
