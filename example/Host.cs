@@ -85,8 +85,8 @@ namespace Example
 			switch (w[0])
 			{
 				case "frames": Engine.Run(int.Parse(arg)); break;
-				case "down": Handler(arg).SetDownState(); break;
-				case "up": Handler(arg).SetUpState(); break;
+				case "down": Handler(arg, true).SetDownState(); break;
+				case "up": Handler(arg, false).SetUpState(); break;
 				case "click": Click(arg); break;
 				case "key": Input.PressKey(Key(arg)); break;
 				case "keyup": Input.ReleaseKey(Key(arg)); break;
@@ -105,14 +105,19 @@ namespace Example
 
 		static KeyCode Key(string k) { return (KeyCode)Enum.Parse(typeof(KeyCode), k, true); }
 
-		/// <summary>The on-screen button whose Name is name, active ones first.</summary>
-		public static ButtonHandler Handler(string name)
+		/// <summary>
+		/// The on-screen button whose Name is name: a finger goes down only on an active one on the
+		/// screen, and lifts from the one it pressed even if that was hidden meanwhile.
+		/// </summary>
+		public static ButtonHandler Handler(string name, bool activeOnly)
 		{
-			List<ButtonHandler> all = Engine.Objects.SelectMany(g => g.GetComponents<ButtonHandler>()).Where(b => b.Name == name).ToList();
-			ButtonHandler h = all.FirstOrDefault(b => b.gameObject.activeInHierarchy) ?? all.FirstOrDefault();
+			ButtonHandler h = Engine.Objects.Where(g => !activeOnly || (g.activeInHierarchy && OnScreen(g))).SelectMany(g => g.GetComponents<ButtonHandler>()).FirstOrDefault(b => b.Name == name);
 			if (h == null) { throw new ArgumentException("no button named " + name); }
 			return h;
 		}
+
+		/// <summary>Hidden control groups are moved far away (TOO_FAR_POSITION): off the screen.</summary>
+		static bool OnScreen(GameObject g) { return g.transform.position.magnitude < 50000f; }
 
 		/// <summary>Invokes the active UI button on the object named name (name#2: the second such object).</summary>
 		public static void Click(string name)
@@ -139,7 +144,7 @@ namespace Example
 					if (c is CartoonScoreBoard2D board && board.enabled) { text = board.text; }
 					else if (c is Text t && t.enabled) { text = t.text; }
 					else if (c is TextMesh m) { text = m.text; }
-					if (!string.IsNullOrEmpty(text) && g.transform.position.magnitude < 50000f)
+					if (!string.IsNullOrEmpty(text) && OnScreen(g))
 					{
 						sb.AppendLine("  " + g.name + ": " + text.Replace("\n", " / "));
 					}

@@ -161,8 +161,7 @@ namespace Tests
 
 				Saved.actualTotalCash = 6000;
 				run.Frames(1);
-				Press(run, "UnlockCar");
-				Press(run, "UnlockCar");
+				run.Do("down UnlockCar", "frames 3", "up UnlockCar", "frames 1");
 				Assert.Equal(1000, Saved.actualTotalCash);
 				Assert.Equal("CarPaint_1", body.sharedMaterial.name);
 				Assert.True(Child("CarSelection", "ContinueButton").activeSelf && !Child("CarSelection", "ActualCarPrice").activeSelf);
@@ -217,8 +216,7 @@ namespace Tests
 				Saved.actualTotalCash = 15000;
 				run.Frames(1);
 				Assert.Equal(Vector3.zero, Child("WeaponSelectionHud", "UnlockButton").transform.position);
-				Press(run, "UnlockCar");
-				Press(run, "UnlockCar");
+				run.Do("down UnlockCar", "frames 3", "up UnlockCar", "frames 1");
 				Assert.Equal(5000, Saved.actualTotalCash);
 				Assert.Equal(1, new ConfigSaver().parameters.listOfUnlockedWeapons[2]);
 				Assert.False(Child("WeaponSelectionHud", "LockedCar").activeSelf);
