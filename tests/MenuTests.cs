@@ -105,7 +105,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void TrackSelectionWrapsDimsLockedTracksAndUnlocksOnce()
+		public void TrackSelectionWrapsDimsLockedTracksAndTheShareButtonUnlocksOnce()
 		{
 			using (Run run = new Run())
 			{
@@ -120,12 +120,8 @@ namespace Tests
 				Assert.Equal(new Color(.25f, .25f, .25f, 1f), picture.color);
 				Assert.True(Child("TrackSelection", "LockedTrack").activeSelf && !Child("TrackSelection", "ContinueButton").activeSelf);
 
-				run.Do("down ShareOnFacebook", "frames 1");
-				Assert.True(SceneSelectionManager.SCENE_SELECTION_MANAGER.GetFacebookButtonPressed());
-
-				SceneSelectionManager.SCENE_SELECTION_MANAGER.UnlockStageByIndex(2);
-				run.Frames(1);
-				Assert.True(Child("TrackSelection", "ContinueButton").activeSelf && !Child("TrackSelection", "FacebookButton").activeSelf);
+				Press(run, "ShareOnFacebook");
+				Assert.True(Child("TrackSelection", "ContinueButton").activeSelf && !Child("TrackSelection", "FacebookButton").activeSelf && picture.color == Color.white);
 				string file = Application.persistentDataPath + "SACC_Config_0009.txt";
 				Assert.Equal("1", File.ReadAllLines(file)[1 + Solvedor.BasicDefines.MAX_SAVED_CARS + 2]);
 				File.Delete(file);
@@ -230,8 +226,8 @@ namespace Tests
 		[InlineData("DifficultyLeft", 1, "EASY", "blue", 1)]
 		[InlineData("DifficultyLeft", 3, "IMPOSSIBLE", "red", 5)]
 		[InlineData("InputRight", 1, "ACCELEROMETER", "blue", 1)]
-		[InlineData("InputRight", 3, "BUTTONS", "cyan", 0)]
-		[InlineData("InputLeft", 1, "BUTTONS", "cyan", 2)]
+		[InlineData("InputRight", 2, "BUTTONS", "cyan", 0)]
+		[InlineData("InputLeft", 1, "ACCELEROMETER", "blue", 1)]
 		public void DifficultyAndControlSelectionWrapAndSetTheSelectedIndex(string arrow, int clicks, string text, string color, int index)
 		{
 			using (Run run = new Run())

@@ -72,6 +72,8 @@ namespace Tests
 			{
 				Assert.Equal(new[] { 1 }, Town.Offered());
 				Assert.Equal("A", Town.Letter(1));
+				Vector3 spot = Scenes.Missions[1].transform.position;
+				Assert.Equal(new Vector3(spot.x, 400, spot.z), Scenes.Missions[1].indicator.transform.position);
 				Town.Walk(run, Scenes.Missions[1].transform);
 				Assert.Contains("ContractKillerText: Gangster Escobar has sent", run.Show());
 				Assert.Equal(0, Time.timeScale);

@@ -202,12 +202,12 @@ namespace Solvedor
 							{
 						Transform main = CharacterManager.CHARACTER_MANAGER.GetActualMainCharacterTransform();
 						float proportion = 25.0f;
-							// Within 25 units the indicator is lifted to y=400. Further away it is
+							// Within 25 units the indicator sits over the mission, lifted to y=400. Further away it is
 							// clamped to a 25-unit ring around the player in the mission's
 							// direction, so it stays at the minimap edge.
 							if(Vector3.Distance(transform.position,main.position) < proportion)
 									{
-						Vector3 pos = indicator.transform.position;
+						Vector3 pos = transform.position;
 						pos.y = 400.0f;
 						indicator.transform.position = pos;
 									}

@@ -1,5 +1,5 @@
 /*
- * Lets the menu cycle through three input modes, numbered 0 to 2, with left and right buttons.
+ * Lets the menu cycle through the two input modes, numbered 0 and 1, with left and right buttons.
  * Each step plays a click sound and writes the chosen index back to
  * GameConfiguration.SELECTED_INPUT_INDEX. Start registers the static instance and normalises the
  * stored index.
@@ -30,12 +30,12 @@ namespace Solvedor
 	
 		private void ThereIsAChange()
 		{
-			// Wraps around, so stepping left from 0 gives 2 and stepping right from 2 gives 0.
+			// Wraps around, so stepping left from 0 gives 1 and stepping right from 1 gives 0.
 			if ( enabledIndex < 0 )
 			{
-				enabledIndex = 2;
+				enabledIndex = 1;
 			}
-			if ( enabledIndex > 2 )
+			if ( enabledIndex > 1 )
 			{
 				enabledIndex = 0;
 			}

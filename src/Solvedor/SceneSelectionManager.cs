@@ -86,7 +86,10 @@ namespace Solvedor
 		
 		void Update()
 		{
-		
+			if ( GetFacebookButtonPressed() )
+			{
+				UnlockStageByIndex ( this.enabledIndex );
+			}
 		}
 	
 	}
