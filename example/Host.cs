@@ -31,6 +31,8 @@ namespace Example
 			if (dataPath != null) { Directory.CreateDirectory(dataPath); Application.persistentDataPath = dataPath.TrimEnd('/') + "/"; }
 			Directory.CreateDirectory(Application.persistentDataPath);
 			Scenes.RegisterAll();
+			// The project's layer settings: trigger-only boxes (Ignore Raycast) do not meet each other.
+			Physics.IgnoreLayerCollision(2, 2);
 			if (load) { Engine.LoadScene(0); }
 		}
 

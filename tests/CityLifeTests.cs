@@ -101,6 +101,9 @@ namespace Tests
 				City.Cars[0].transform.position = walker.transform.position + new Vector3(0, 0.8f, 4);
 				run.Frames(2);
 				Assert.Equal(scared, walker.state == NewCityCrowd.State.runScared);
+				// It runs on the ground, whatever height its way away from the car has.
+				run.Frames(500);
+				Assert.Equal(0f, walker.transform.position.y, 2);
 			}
 		}
 

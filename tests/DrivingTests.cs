@@ -349,6 +349,8 @@ namespace Tests
 				Assert.Equal(100, ConfigSaver.CONFIG_SAVER.parameters.actualTotalCash);
 				Assert.False(GameObject.Find("CashGivers").transform.GetChild(0).gameObject.activeSelf);
 				Assert.Equal(1, car.GetActualWayPointIndex());
+				// From -1: two route points passed, each reached once.
+				Assert.Equal(1, car.GetComponent<CarStats>().numWayPointsPassed);
 				Assert.Equal("Lap 0/3", Hud("ActualLapsScore"));
 				Assert.EndsWith(" m", Hud("ActualDistanceToNextTarget"));
 				run.Do("down ReloadCar", "frames 1");

@@ -28,7 +28,7 @@ namespace Tests
 			return run;
 		}
 
-		/// <summary>The player walks to a spot (the engine has no walking animation to move him).</summary>
+		/// <summary>Puts the player at a spot (what happens there is meant, not the walk there).</summary>
 		public static void Walk(Run run, Transform to) { Example.City.Player.transform.position = to.position - Vector3.up; run.Frames(3); }
 
 		/// <summary>The player walks into the offered mission and takes the contract.</summary>

@@ -36,8 +36,7 @@ namespace Tests
 			return typeof(AirController).GetField("state", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(a).ToString();
 		}
 
-		/// <summary>Puts the player at the vehicle's left door (the stand-in's animator has no root motion, so walking
-		/// does not move him) and gets in with F.</summary>
+		/// <summary>Puts the player at the vehicle's left door (getting in is meant here, not the walk) and gets in with F.</summary>
 		static void Board(Run run, GenericVehicleController v)
 		{
 			City.Player.transform.position = v.DoorDetector_1.position - Vector3.up;
@@ -50,10 +49,13 @@ namespace Tests
 		{
 			using (Run run = InCity())
 			{
-				run.Do("axis Vertical 0.6", "frames 2");
+				Vector3 camera = Camera.main.transform.position;
+				run.Do("axis Vertical 0.6", "frames 20");
 				Assert.True(Playing("walking"));
 				run.Do("axis Vertical 1", "frames 2");
 				Assert.True(Playing("Run"));
+				Assert.InRange(City.Player.transform.position.z, 0.8f, 1.5f);
+				Assert.Equal(City.Player.transform.position.z, Camera.main.transform.position.z - camera.z, 2);
 				run.Do("axis Vertical 0", "axis Mouse X 1", "frames 25", "axis Mouse X 0", "frames 10");
 				Assert.InRange(City.Player.transform.eulerAngles.y, 40f, 80f);
 				Press(run, "ChangeWeapon");
@@ -67,16 +69,19 @@ namespace Tests
 		}
 
 		[Theory]
-		[InlineData("axis Vertical -1", "RunBackward")]
-		[InlineData("key A", "strafeLeft")]
-		[InlineData("key D", "strafeRight")]
-		[InlineData("key W", "walking")]
-		public void MovementInputPicksTheClip(string input, string clip)
+		[InlineData("axis Vertical -1", "RunBackward", 0f, -1f)]
+		[InlineData("key A", "strafeLeft", -1f, 0f)]
+		[InlineData("key D", "strafeRight", 1f, 0f)]
+		[InlineData("key W", "walking", 0f, 1f)]
+		public void MovementInputPicksTheClipThatMovesThePlayerItsWay(string input, string clip, float x, float z)
 		{
 			using (Run run = InCity())
 			{
-				run.Do(input, "frames 2");
+				run.Do(input, "frames 50");
 				Assert.True(Playing(clip));
+				Vector3 moved = City.Player.transform.position;
+				Assert.InRange(Vector3.Dot(moved, new Vector3(x, 0, z)), 1f, 4f);
+				Assert.Equal(0f, Vector3.Cross(moved, new Vector3(x, 0, z)).magnitude, 2);
 			}
 		}
 
@@ -134,7 +139,14 @@ namespace Tests
 				MainCharacter police = CrowdGenerator.CROWD_GENERATOR.policeList[0];
 				NewCityCrowd walker = Engine.Objects.Select(g => g.GetComponent<NewCityCrowd>()).First(c => c != null);
 				if (target == "police") { police.gameObject.SetActive(true); police.transform.position = at; police.ownStrength = 10; }
-				if (target == "pedestrian") { walker.gameObject.SetActive(true); walker.transform.position = at; }
+				if (target == "pedestrian")
+				{
+					// Behind a mission spot and a door detector: trigger-only boxes that shots pass.
+					walker.gameObject.SetActive(true);
+					walker.transform.position = Vector3.Scale(ray.GetPoint(7.5f), new Vector3(1, 0, 1));
+					City.Cars[2].DoorDetector_1.position = ray.GetPoint(5f);
+					Scenes.Missions[1].transform.position = ray.GetPoint(6f);
+				}
 				run.Do("down Action", "frames 1");
 				switch (target)
 				{
@@ -223,6 +235,22 @@ namespace Tests
 				Assert.True(City.Player.activeSelf && City.PlayerDog.activeSelf);
 				Assert.False(City.Cars[0].driveAllowed);
 				run.NoErrors();
+			}
+		}
+
+		[Fact]
+		public void GettingInAndOutOfACarParkedAtAnAngleThreeTimesLeavesItUndamaged()
+		{
+			using (Run run = InCity())
+			{
+				City.Cars[0].transform.rotation = Quaternion.Euler(0, 45, 0);
+				for (int i = 0; i < 3; i++)
+				{
+					Board(run, City.Cars[0]);
+					run.Do("key F", "frames 1", "keyup F", "frames 100");
+					Assert.True(Manager.GetWeAreOutOfTheCar());
+				}
+				Assert.Equal(0f, City.Cars[0].GetDamageLevel());
 			}
 		}
 

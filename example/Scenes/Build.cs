@@ -48,6 +48,16 @@ namespace Example
 			return b;
 		}
 
+		/// <summary>
+		/// A trigger-only box on the Ignore Raycast layer (2), as in the game's project: shots pass
+		/// it, and the layer settings (Host.Boot) keep it from meeting another box of that layer.
+		/// </summary>
+		public static BoxCollider TriggerBox(GameObject go, Vector3 size, Vector3 center = default(Vector3))
+		{
+			go.layer = 2;
+			return Add<BoxCollider>(go, b => { b.isTrigger = true; b.size = size; b.center = center; });
+		}
+
 		public static CartoonScoreBoard2D Board(string name, Transform parent, string text = "")
 		{
 			return Add<CartoonScoreBoard2D>(Obj(name, parent), b => b.text = text);

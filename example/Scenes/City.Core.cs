@@ -3,6 +3,7 @@
 // cameras, the player's drivable cars, the waypoint route with CarManagerExtended, the mission
 // manager, the minimap, the drivable vehicle manager and the in-game HUD.
 using System.Collections.Generic;
+using System.Linq;
 using MISANOR.OneClickCarCreator;
 using Solvedor;
 using UnityEngine;
@@ -62,10 +63,12 @@ namespace Example
 
 			GameObject player = Obj("MainCharacter", manager.transform);
 			City.Player = player;
-			Add<Animator>(player);
+			Add<Animator>(player, a => a.runtimeAnimatorController = PlayerClips());
 			Add<AudioSource>(player);
 			Add<CharacterController>(player, c => { c.center = new Vector3(0, 1, 0); c.height = 2; c.radius = 0.5f; });
-			Add<Rigidbody>(player, r => { r.mass = 80; r.constraints = RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationY | RigidbodyConstraints.FreezeRotationZ; });
+			// The character controller does the walking and falling; the body has no gravity of its
+			// own, or it would fall while the controller is off (getting in and out of a vehicle).
+			Add<Rigidbody>(player, r => { r.mass = 80; r.useGravity = false; r.constraints = RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationY | RigidbodyConstraints.FreezeRotationZ; });
 			Add<SmoothMouseLook>(player);
 
 			GameObject spark = Obj("SparkParticle");
@@ -94,7 +97,7 @@ namespace Example
 			foreach (string detector in new[] { "KickDetector", "PunchDetector" })
 			{
 				GameObject d = Obj(detector, player.transform, new Vector3(0, 1, 0.8f));
-				Add<BoxCollider>(d, b => { b.isTrigger = true; b.size = new Vector3(0.6f, 1, 0.6f); });
+				TriggerBox(d, new Vector3(0.6f, 1, 0.6f));
 				Add<Rigidbody>(d, r => r.isKinematic = true);
 				Add<PedestrianKiller>(d);
 				d.SetActive(false);
@@ -111,6 +114,25 @@ namespace Example
 			{
 				Add<AudioSource>(Obj(sound, manager.transform));
 			}
+		}
+
+		/// <summary>
+		/// The player's moving clips with the root motion they carry (placeholder clip data, units a
+		/// second in the player's own axes): walks, a faster run, strafes sideways, backwards.
+		/// </summary>
+		static RuntimeAnimatorController PlayerClips()
+		{
+			Dictionary<string, Vector3> clips = new Dictionary<string, Vector3>
+			{
+				{ "walking", new Vector3(0, 0, 1.5f) }, { "Rifle_WalkFwdLoop", new Vector3(0, 0, 1.5f) },
+				{ "Run", new Vector3(0, 0, 5) }, { "Rifle_SprintLoop", new Vector3(0, 0, 5) },
+				{ "RunBackward", new Vector3(0, 0, -2) }, { "Rifle_WalkBwdLoop", new Vector3(0, 0, -1.5f) },
+				{ "strafeLeft", new Vector3(-1.5f, 0, 0) }, { "Rifle_StrafeLeftLoop", new Vector3(-1.5f, 0, 0) },
+				{ "strafeRight", new Vector3(1.5f, 0, 0) }, { "Rifle_StrafeRightLoop", new Vector3(1.5f, 0, 0) }
+			};
+			RuntimeAnimatorController controller = new RuntimeAnimatorController();
+			controller.animationClips = clips.Select(c => new AnimationClip { name = c.Key, averageSpeed = c.Value }).ToArray();
+			return controller;
 		}
 
 		/// <summary>The right hand of a character with the three weapons and the muzzle flash MainCharacter looks up.</summary>
@@ -151,7 +173,7 @@ namespace Example
 			foreach (float side in new[] { -1f, 1f })
 			{
 				GameObject detector = Obj(side < 0 ? "DoorDetector_1" : "DoorDetector_2", car.transform, new Vector3(2.6f * side, 0.4f, 0.5f));
-				Add<BoxCollider>(detector, b => { b.isTrigger = true; b.size = new Vector3(2, 2, 2); });
+				TriggerBox(detector, new Vector3(2, 2, 2));
 				Add<MeshRenderer>(detector);
 				Add<DoorDetector>(detector);
 			}
@@ -224,7 +246,7 @@ namespace Example
 				int index = i;
 				City.WayPoints.Add(Add<WayPoint>(wp, w => w.index = index));
 				GameObject detector = Obj("WayPointDetector", wp.transform, new Vector3(0, 1, 0));
-				Add<BoxCollider>(detector, b => { b.isTrigger = true; b.size = new Vector3(12, 4, 12); });
+				TriggerBox(detector, new Vector3(12, 4, 12));
 				Add<WayPointDetector>(detector);
 			}
 

@@ -16,7 +16,7 @@ namespace Example
 			for (int i = 0; i < places.Length; i++)
 			{
 				GameObject giver = Obj("CashGiver_" + i, cash.transform, places[i]);
-				Add<BoxCollider>(giver, b => { b.isTrigger = true; b.size = new Vector3(10, 3, 10); });
+				TriggerBox(giver, new Vector3(10, 3, 10));
 				Add<MeshRenderer>(giver);
 				Add<CashGiver>(giver);
 			}

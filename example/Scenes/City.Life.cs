@@ -36,7 +36,7 @@ namespace Example
 			Add<Blood>(blood);
 			GameObject loot = Obj("Loot");
 			Add<MeshRenderer>(loot);
-			Add<BoxCollider>(loot, b => { b.isTrigger = true; b.size = new Vector3(1, 1, 1); });
+			TriggerBox(loot, new Vector3(1, 1, 1));
 			Add<Loot>(loot);
 
 			GameObject generator = Obj("CrowdGenerator");
@@ -62,10 +62,9 @@ namespace Example
 			Add<NavMeshAgent>(p);
 			Add<MeshRenderer>(Obj("BlobShadowProjector", p.transform, new Vector3(0, 0.1f, 0)));
 
-			// On the Ignore Raycast layer, so the player's shots hit the pedestrian, not this wide box.
+			// Trigger-only, so the player's shots hit the pedestrian, not this wide box.
 			GameObject detector = Obj("CarDetector", p.transform, new Vector3(0, 1, 0));
-			detector.layer = 2;
-			Add<BoxCollider>(detector, b => { b.isTrigger = true; b.size = new Vector3(10, 2, 10); });
+			TriggerBox(detector, new Vector3(10, 2, 10));
 			Add<CarDetectorForCrowd>(detector);
 
 			Transform bone = p.transform;

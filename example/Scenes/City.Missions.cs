@@ -67,7 +67,7 @@ namespace Example
 		{
 			GameObject go = Obj(typeof(T).Name + (typeof(T).Name.StartsWith("Mission_") ? "" : "_" + index), null, position + new Vector3(0, 1, 0));
 			Add<MeshRenderer>(go);
-			Add<BoxCollider>(go, b => { b.isTrigger = true; b.size = new Vector3(3, 2, 3); });
+			TriggerBox(go, new Vector3(3, 2, 3));
 			T m = Add<T>(go, x => x.index = index);
 			Missions[index] = m;
 			return m;
@@ -77,7 +77,7 @@ namespace Example
 		static void Contact(string name, GenericMission mission, GameObject linked)
 		{
 			GameObject go = Obj(name, null, linked.transform.position);
-			Add<BoxCollider>(go, b => { b.isTrigger = true; b.center = new Vector3(0, 1, 0); b.size = new Vector3(3, 2, 3); });
+			TriggerBox(go, new Vector3(3, 2, 3), new Vector3(0, 1, 0));
 			Add<ContactTrigger>(go, c => { c.linkedMission = mission; c.linkedObject = linked; });
 		}
 	}

@@ -51,7 +51,7 @@ namespace Example
 			foreach (float side in new[] { -1f, 1f })
 			{
 				GameObject detector = Obj(side < 0 ? "DoorDetector_1" : "DoorDetector_2", air.transform, new Vector3(3 * side, 0, 1));
-				Add<BoxCollider>(detector, b => { b.isTrigger = true; b.size = new Vector3(2, 2, 2); });
+				TriggerBox(detector, new Vector3(2, 2, 2));
 				Add<MeshRenderer>(detector);
 				Add<DoorDetector>(detector);
 			}

@@ -696,6 +696,10 @@ namespace UnityEngine
 				foreach (Coroutine c in mb.coroutines.ToList()) { Step(c); }
 				mb.coroutines.RemoveAll(c => c.done);
 			}
+			foreach (GameObject go in AllObjects.Where(o => o.activeInHierarchy))
+			{
+				foreach (Animator a in go.GetComponents<Animator>()) { if (a.enabled) { a.MoveRoot(Time.deltaTime); } }
+			}
 			Broadcast("LateUpdate");
 			Broadcast("OnGUI");
 			foreach (KeyValuePair<float, Object> d in pendingDestroys.Where(p => p.Key <= Time.time).ToList())

@@ -29,6 +29,18 @@ namespace UnityEngine
 		public float length { get; set; }
 	}
 
+	public class AnimationClip : Object
+	{
+		// The root's mean velocity in the object's own axes while the clip plays: placeholder clip
+		// data that the host sets.
+		public Vector3 averageSpeed;
+	}
+
+	public class RuntimeAnimatorController : Object
+	{
+		public AnimationClip[] animationClips = new AnimationClip[0];
+	}
+
 	public class TextAsset : Object
 	{
 		public TextAsset() : this("") { }
@@ -119,13 +131,34 @@ namespace UnityEngine
 		public bool IsName(string name) { return this.state == name; }
 	}
 
-	// Keeps parameters and the state set by CrossFade; there are no transitions.
+	// Keeps parameters and the state set by CrossFade; there are no transitions. A state whose clip
+	// carries motion moves the object (root motion).
 	public class Animator : Behaviour
 	{
 		[System.NonSerialized] private Dictionary<string, float> floats = new Dictionary<string, float>();
 		[System.NonSerialized] private string state = "";
 		public float speed = 1f;
 		public AnimatorCullingMode cullingMode;
+		public RuntimeAnimatorController runtimeAnimatorController;
+
+		// Once a frame: the current clip's velocity, in the object's own axes, moves it through its
+		// character controller, or its transform when it has none.
+		internal void MoveRoot(float dt)
+		{
+			if (this.runtimeAnimatorController == null)
+				return;
+			foreach (AnimationClip clip in this.runtimeAnimatorController.animationClips)
+			{
+				if (clip.name != this.state)
+					continue;
+				Vector3 motion = this.transform.TransformDirection(clip.averageSpeed) * (this.speed * dt);
+				CharacterController controller = this.GetComponent<CharacterController>();
+				if (controller)
+					controller.Move(motion);
+				else
+					this.transform.position += motion;
+			}
+		}
 
 		public void SetFloat(string name, float value) { this.floats[name] = value; }
 

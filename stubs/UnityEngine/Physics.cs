@@ -255,6 +255,20 @@ namespace UnityEngine
 	{
 		public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
 
+		// The layer collision settings: for each layer, the layers its boxes do not meet.
+		static readonly int[] ignoredLayers = new int[32];
+
+		public static void IgnoreLayerCollision(int layer1, int layer2)
+		{
+			ignoredLayers[layer1] |= 1 << layer2;
+			ignoredLayers[layer2] |= 1 << layer1;
+		}
+
+		public static bool GetIgnoreLayerCollision(int layer1, int layer2)
+		{
+			return (ignoredLayers[layer1] & (1 << layer2)) != 0;
+		}
+
 		// Layer mask -5 is every layer but "Ignore Raycast", as Unity's default.
 		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity, int layerMask = -5)
 		{
@@ -477,7 +491,8 @@ namespace UnityEngine
 				MoveBody(rb, dt, cols, owners, bodyWheels.ContainsKey(rb) ? bodyWheels[rb] : new List<WheelCollider>());
 
 			// Contacts: every pair of touching boxes where one side has a rigidbody or is a
-			// character controller, not counting parts of one body or of one's own hierarchy.
+			// character controller, not counting parts of one body or of one's own hierarchy, nor
+			// layers that the layer settings keep apart.
 			int n = cols.Count;
 			Vector3[] mins = new Vector3[n], maxs = new Vector3[n];
 			Transform[] ownerT = new Transform[n];
@@ -498,6 +513,8 @@ namespace UnityEngine
 					if (j == i || (movers[j] && j < i))
 						continue;
 					if (IsUnder(cols[j].transform, ownerT[i]) || IsUnder(cols[i].transform, ownerT[j]))
+						continue;
+					if (Physics.GetIgnoreLayerCollision(cols[i].gameObject.layer, cols[j].gameObject.layer))
 						continue;
 					float pen = float.PositiveInfinity;
 					int axis = 0;
@@ -733,7 +750,8 @@ namespace UnityEngine.AI
 		}
 	}
 
-	// Walks straight toward its destination at its speed, once per physics step.
+	// Walks straight toward its destination at its speed, once per physics step. Its nav mesh is the
+	// flat ground: it walks level, whatever height the destination has.
 	public class NavMeshAgent : Behaviour
 	{
 		public float speed = 3.5f;
@@ -749,7 +767,14 @@ namespace UnityEngine.AI
 		public bool isOnNavMesh { get { return this.isActiveAndEnabled; } }
 		public bool hasPath { get { return this.pathSet; } }
 		public Vector3 nextPosition { get { return this.synced ? this.simPosition : this.transform.position; } }
-		public float remainingDistance { get { return this.pathSet ? Vector3.Distance(this.nextPosition, this.target) : 0f; } }
+		public float remainingDistance { get { return this.pathSet ? this.Ahead(this.nextPosition).magnitude : 0f; } }
+
+		Vector3 Ahead(Vector3 from)
+		{
+			Vector3 to = this.target - from;
+			to.y = 0f;
+			return to;
+		}
 
 		public Vector3 destination
 		{
@@ -778,7 +803,7 @@ namespace UnityEngine.AI
 			this.synced = true;
 			if (!this.pathSet)
 				return;
-			Vector3 to = this.target - this.simPosition;
+			Vector3 to = this.Ahead(this.simPosition);
 			float dist = to.magnitude;
 			if (dist <= Mathf.Max(this.stoppingDistance, 0.001f))
 				return;
@@ -786,9 +811,8 @@ namespace UnityEngine.AI
 			this.simPosition += step;
 			if (this.updatePosition)
 				this.transform.position = this.simPosition;
-			Vector3 flat = new Vector3(step.x, 0f, step.z);
-			if (this.updateRotation && flat.sqrMagnitude > 1e-8f)
-				this.transform.rotation = Quaternion.LookRotation(flat);
+			if (this.updateRotation && step.sqrMagnitude > 1e-8f)
+				this.transform.rotation = Quaternion.LookRotation(step);
 		}
 	}
 }
