@@ -74,7 +74,9 @@ namespace Example
 			string line;
 			while (!Engine.QuitRequested && (line = reader.ReadLine()) != null)
 			{
-				Execute(line);
+				// A line that cannot be carried out is reported and skipped; the game goes on.
+				try { Execute(line); }
+				catch (Exception e) when (e is ArgumentException || e is FormatException || e is OverflowException) { Console.WriteLine(e.Message); }
 			}
 		}
 

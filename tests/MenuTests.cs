@@ -24,7 +24,15 @@ namespace Tests
 		{
 			using (Run run = new Run())
 			{
-				run.Frames(3);
+				// The host reports a line it cannot carry out and goes on to the next.
+				StringWriter printed = new StringWriter();
+				TextWriter console = System.Console.Out;
+				System.Console.SetOut(printed);
+				try { Example.Host.Play(new StringReader("down NoSuchButton\nframes abc\njump\nframes 3")); }
+				finally { System.Console.SetOut(console); }
+				Assert.Contains("no button named NoSuchButton", printed.ToString());
+				Assert.Contains("'abc'", printed.ToString());
+				Assert.Contains("unknown command: jump", printed.ToString());
 				CartoonImage2D loading = SceneConnector.SCENE_CONNECTOR.LoadingBG;
 				Assert.True(loading.gameObject.activeSelf && loading.GetFading() == 1f);
 				Assert.Equal("Boot", Application.loadedLevelName);

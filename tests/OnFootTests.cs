@@ -229,8 +229,12 @@ namespace Tests
 				Assert.True(City.Cars[0].driveAllowed);
 				Assert.False(City.Player.activeSelf || City.PlayerDog.activeSelf);
 				Press(run, "EnterOrGetOutOfTheCar");
-				run.Frames(100);
+				for (int i = 0; i < 100 && !Manager.GetWeAreOutOfTheCar(); i++) { run.Frames(1); }
 				Assert.True(Manager.GetWeAreOutOfTheCar());
+				// Set at the door, above the ground, he falls back onto it within a second, and the car is unhurt.
+				run.Frames(50);
+				Assert.Equal(0f, City.Player.transform.position.y, 1);
+				Assert.Equal(0f, City.Cars[0].GetDamageLevel());
 				Assert.Equal("CharacterCamera", Camera.main.name);
 				Assert.True(City.Player.activeSelf && City.PlayerDog.activeSelf);
 				Assert.False(City.Cars[0].driveAllowed);

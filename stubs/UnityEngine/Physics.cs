@@ -18,7 +18,9 @@ namespace UnityEngine
 
 	public class Collider : Component
 	{
-		public bool enabled = true;
+		bool on = true;
+		public bool enabled { get { return this.on; } set { this.on = value; if (!value) this.SwitchedOff(); } }
+		internal virtual void SwitchedOff() { }
 		public bool isTrigger;
 
 		public Rigidbody attachedRigidbody
@@ -211,6 +213,9 @@ namespace UnityEngine
 
 		public bool isGrounded { get { return this.grounded; } }
 		public Vector3 velocity { get { return this.lastVelocity; } }
+
+		// Switched off, it touches nothing: it is grounded again only when a move of its own finds ground.
+		internal override void SwitchedOff() { this.grounded = false; }
 
 		internal override Vector3 LocalCenter { get { return this.center; } }
 		internal override Vector3 LocalSize { get { return new Vector3(2f * this.radius, Mathf.Max(this.height, 2f * this.radius), 2f * this.radius); } }
