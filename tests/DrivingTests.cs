@@ -340,14 +340,12 @@ namespace Tests
 		}
 
 		[Fact]
-		public void DrivingTheRoutePassesTheFirstCheckpointAndPicksUpCash()
+		public void DrivingTheRoutePassesTheFirstCheckpointAndReloadGoesBackToIt()
 		{
 			using (Run run = InCar(out CarController car))
 			{
 				Assert.Equal(20, CarManager.CAR_MANAGER.GetWayPointList().Count);
 				run.Do("down Accel", "down Right", "frames 225", "up Right", "frames 250");
-				Assert.Equal(100, ConfigSaver.CONFIG_SAVER.parameters.actualTotalCash);
-				Assert.False(GameObject.Find("CashGivers").transform.GetChild(0).gameObject.activeSelf);
 				Assert.Equal(1, car.GetActualWayPointIndex());
 				// From -1: two route points passed, each reached once.
 				Assert.Equal(1, car.GetComponent<CarStats>().numWayPointsPassed);
@@ -375,18 +373,23 @@ namespace Tests
 		}
 
 		[Fact]
-		public void ANewLapShowsOnTheHudAndBringsTheCashGiversBack()
+		public void OneLapPicksUpEveryCashGiverOnTheRouteAndTheNewLapBringsThemBack()
 		{
-			using (Run run = InCar(out CarController car, false))
+			using (Run run = InCar(out CarController car))
 			{
 				GameObject giver = GameObject.Find("CashGiver_0");
 				giver.SendMessage("OnTriggerEnter", City.Cars[1].GetComponentInChildren<BoxCollider>());
 				Assert.True(giver.activeSelf);
-				giver.SendMessage("OnTriggerEnter", car.GetComponentInChildren<BoxCollider>());
-				Assert.False(giver.activeSelf);
-				car.GetComponent<CarStats>().numWayPointsPassed = 20;
-				run.Frames(2);
+				// The car's own AI drives it once round the road the route takes, from the first
+				// checkpoint, with the traffic out of its way.
+				GameObject.Find("_TRAFFIC").SetActive(false);
+				car.transform.position = new Vector3(30, 1, -150);
+				car.GetComponent<CarAIControl>().enabled = true;
+				string cash = "";
+				for (int i = 0; i < 2000 && Hud("ActualLapsScore") == "Lap 0/3"; i++) { cash = Hud("ActualEarnedCash"); run.Frames(1); }
 				Assert.Equal("Lap 1/3", Hud("ActualLapsScore"));
+				Assert.Equal("400$", cash);
+				run.Frames(2);
 				Assert.True(giver.activeSelf);
 			}
 		}

@@ -10,9 +10,12 @@ namespace Example
 	{
 		static void BuildCityDriving()
 		{
-			// One cash giver half way along each side of the route (CarManagerExtended finds them).
+			// One cash giver half way along each side of the road the route takes (CarManagerExtended
+			// finds them). CarManager splines the route's corners, so three sides bow out (to x 17.5,
+			// z 187.5 and x 242.5); the fourth is the straight link from the last route point,
+			// (231.9, -118.4), back to the first, (30, -150).
 			GameObject cash = Obj("CashGivers");
-			Vector3[] places = { new Vector3(30, 1, 0), new Vector3(130, 1, 150), new Vector3(230, 1, 0), new Vector3(130, 1, -150) };
+			Vector3[] places = { new Vector3(17.5f, 1, 0), new Vector3(130, 1, 187.5f), new Vector3(242.5f, 1, 0), new Vector3(131, 1, -134.2f) };
 			for (int i = 0; i < places.Length; i++)
 			{
 				GameObject giver = Obj("CashGiver_" + i, cash.transform, places[i]);
