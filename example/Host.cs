@@ -28,7 +28,7 @@ namespace Example
 		{
 			ResetGameStatics();
 			Engine.Reset();
-			if (dataPath != null) { Directory.CreateDirectory(dataPath); Application.persistentDataPath = dataPath.TrimEnd('/') + "/"; }
+			if (dataPath != null) { Directory.CreateDirectory(dataPath); Application.persistentDataPath = dataPath.TrimEnd('/'); }
 			Directory.CreateDirectory(Application.persistentDataPath);
 			Scenes.RegisterAll();
 			// The project's layer settings: trigger-only boxes (Ignore Raycast) do not meet each other.

@@ -21,12 +21,12 @@ namespace Tests
 				run.Do("frames 2", "click WatchVideoToGetBail");
 				Assert.True(run.Logged(unfilled ? ChartboostVideo : AdMobVideo));
 				Assert.False(run.Logged(unfilled ? AdMobVideo : ChartboostVideo));
-				Assert.Equal(0, ConfigSaver.CONFIG_SAVER.parameters.actualTotalCash);
+				Assert.Equal(10000, ConfigSaver.CONFIG_SAVER.parameters.actualTotalCash);
 				run.Frames(2);
 				Assert.Equal("you get 250$!", Town.Text("RaceInformation"));
 				Town.Paid(250);
 				run.Frames(20);
-				Assert.Equal(250, ConfigSaver.CONFIG_SAVER.parameters.actualTotalCash);
+				Assert.Equal(10250, ConfigSaver.CONFIG_SAVER.parameters.actualTotalCash);
 				run.NoErrors();
 			}
 		}
@@ -39,6 +39,7 @@ namespace Tests
 			using (Run run = Town.City(setup: () => AdMobStandIn.Unfilled = unfilled))
 			{
 				Town.Drive(run, City.Cars[0]);
+				ConfigSaver.CONFIG_SAVER.parameters.actualTotalCash = 0;
 				City.CharacterManager.actualFuel = 0.01f;
 				run.Frames(2);
 				Assert.True(GameObject.Find("PlayVideoButton"));

@@ -155,7 +155,7 @@ namespace Tests
 				run.Frames(2);
 				Assert.False(loot.activeSelf);
 				Assert.Contains(RaceInformation(), new[] { "You get 100$!", "You get 200$!", "You get 300$!", "GUAUUUUU, you get 500$!" });
-				Assert.Contains(ConfigSaver.CONFIG_SAVER.parameters.actualTotalCash.ToString(), RaceInformation());
+				Assert.Contains((ConfigSaver.CONFIG_SAVER.parameters.actualTotalCash - 10000).ToString(), RaceInformation());
 				Assert.True(City.Player.transform.Find("LootSound").GetComponent<AudioSource>().isPlaying);
 			}
 		}

@@ -388,7 +388,7 @@ namespace Tests
 				string cash = "";
 				for (int i = 0; i < 2000 && Hud("ActualLapsScore") == "Lap 0/3"; i++) { cash = Hud("ActualEarnedCash"); run.Frames(1); }
 				Assert.Equal("Lap 1/3", Hud("ActualLapsScore"));
-				Assert.Equal("400$", cash);
+				Assert.Equal("10400$", cash);
 				run.Frames(2);
 				Assert.True(giver.activeSelf);
 			}

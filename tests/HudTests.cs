@@ -70,7 +70,7 @@ namespace Tests
 				run.Frames(2);
 				string screen = run.Show();
 				Assert.Contains("RaceOverKilledPeople: Killed people: 0", screen);
-				Assert.Contains("RaceOverTotalCash: Total Killing Pts 0$", screen);
+				Assert.Contains("RaceOverTotalCash: Total Killing Pts 10000$", screen);
 				Assert.True(Get("RaceOverBG").GetComponent<Image>().enabled);
 				Assert.True(Get("WatchVideoToGetBail").activeSelf);
 				Assert.False(Get("ContinueButton").activeSelf);

@@ -47,7 +47,7 @@ namespace Tests
 				Press(run, "PlayButton");
 				run.Frames(5);
 				Assert.Equal("WeaponSelection", Application.loadedLevelName);
-				Assert.Contains("ActualTotalCash: Killing pts 0", run.Show());
+				Assert.Contains("ActualTotalCash: Killing pts 10000", run.Show());
 				run.NoErrors();
 
 				run.Do("click ContinueButton", "frames 6");
@@ -130,7 +130,7 @@ namespace Tests
 
 				Press(run, "ShareOnFacebook");
 				Assert.True(Child("TrackSelection", "ContinueButton").activeSelf && !Child("TrackSelection", "FacebookButton").activeSelf && picture.color == Color.white);
-				string file = Application.persistentDataPath + "SACC_Config_0009.txt";
+				string file = System.IO.Path.Combine(Application.persistentDataPath, "SACC_Config_0009.txt");
 				Assert.Equal("1", File.ReadAllLines(file)[1 + Solvedor.BasicDefines.MAX_SAVED_CARS + 2]);
 				File.Delete(file);
 				SceneSelectionManager.SCENE_SELECTION_MANAGER.UnlockStageByIndex(2);
@@ -149,6 +149,7 @@ namespace Tests
 			using (run)
 			{
 				run.Reach(1);
+				Saved.actualTotalCash = 4999;
 				GameObject[] cars = Enumerable.Range(0, 5).Select(i => Engine.Objects.First(g => g.name == "GarageCar_" + i)).ToArray();
 				Vector3 spot = cars[1].transform.position;
 				run.Do("click CarLeft", "frames 1");
@@ -205,6 +206,7 @@ namespace Tests
 			using (Run run = new Run())
 			{
 				run.Reach(4);
+				Saved.actualTotalCash = 9999;
 				GameObject[] weapons = WeaponSelectionManager.WEAPON_SELECTION_MANAGER.weaponList.ToArray();
 				Assert.Equal(new[] { false, true, false, false }, weapons.Select(w => w.activeSelf));
 				Assert.False(Child("WeaponSelectionHud", "LockedCar").activeSelf);

@@ -58,7 +58,7 @@ namespace Tests
 		public static void Paid(int cash, params int[] done)
 		{
 			ConfigParameters saved = new ConfigSaver().parameters;
-			Assert.Equal(cash, saved.actualTotalCash);
+			Assert.Equal(10000 + cash, saved.actualTotalCash);
 			Assert.All(done, i => Assert.Equal(1, saved.listOfDoneMissions[i]));
 		}
 	}

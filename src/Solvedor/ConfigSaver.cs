@@ -22,8 +22,8 @@ namespace Solvedor {
 			string isoFileName = "SACC_Config_0009.txt";
 			string isoPathDir = Application.dataPath + "/GarteVia/SACC/Config/";
 			string path = isoPathDir + isoFileName;
-			// This overrides the path above; the file name is appended with no separator.
-			path = Application.persistentDataPath + isoFileName;
+			// This overrides the path above: the file sits in the persistent data folder.
+			path = Path.Combine(Application.persistentDataPath, isoFileName);
 			CreateFileIfNotExists(path);
 			return path;
 		}
@@ -42,15 +42,13 @@ namespace Solvedor {
 		}
 
 		/// <summary>
-		/// A missing line gives null, which TryParse turns into 0, so def is used only when reading
-		/// throws.
+		/// A missing or unreadable line gives def.
 		/// </summary>
 		int ReadParameter( StreamReader reader , int def ){
 			try {
 				string actualParameter = reader.ReadLine();
 				int returnValue = 0;
-				int.TryParse( actualParameter , out returnValue);
-				return returnValue;
+				return int.TryParse( actualParameter , out returnValue) ? returnValue : def;
 			}
 			catch ( Exception ) {
 				return def;
@@ -64,7 +62,7 @@ namespace Solvedor {
 		/// </summary>
 		public void ReadConfig(){
 			StreamReader sr = new StreamReader(GetConfigFilePath());
-			parameters.actualTotalCash = ReadParameter(sr , 0);
+			parameters.actualTotalCash = ReadParameter(sr , parameters.actualTotalCash);
 
 			for ( int k = 0 ; k < parameters.listOfUnlockedCars.Count ; k++ )
 			{

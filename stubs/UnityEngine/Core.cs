@@ -519,7 +519,7 @@ namespace UnityEngine
 		public static bool isPlaying { get { return true; } }
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static string dataPath = Path.Combine(Path.GetTempPath(), "unity-data");
-		public static string persistentDataPath = Path.Combine(Path.GetTempPath(), "unity-persistent") + Path.DirectorySeparatorChar;
+		public static string persistentDataPath = Path.Combine(Path.GetTempPath(), "unity-persistent");
 		public static int targetFrameRate = -1;
 		public static string loadedLevelName { get { return SceneManagement.SceneManager.GetActiveScene().name; } }
 		public static int loadedLevel { get { return SceneManagement.SceneManager.GetActiveScene().buildIndex; } }
