@@ -155,6 +155,7 @@ public class AdsSettings : MonoBehaviour
 		ChartboostSDK.Chartboost.shouldDisplayRewardedVideo -= shouldDisplayRewardedVideo;
 		ChartboostSDK.Chartboost.didCompleteRewardedVideo -= didCompleteRewardedVideo;
 		ChartboostSDK.Chartboost.didDisplayRewardedVideo -= didDisplayRewardedVideo;
+		ChartboostSDK.Chartboost.willDisplayVideo -= willDisplayVideo;
     }
 
     bool shouldDisplayRewardedVideo(ChartboostSDK.CBLocation location)

@@ -40,6 +40,7 @@ public class MyAdmobScript : MonoBehaviour
 	internal static void RequestInterstial()
 	{
 		print("Load Admob Interstial");
+		if (interstitial != null) { interstitial.Destroy(); }
 		interstitial = new InterstitialAd(interstialID);
 		// Create an empty ad request.
 		AdRequest request = new AdRequest.Builder().Build();

@@ -139,6 +139,11 @@ namespace GoogleMobileAds.Api
 			Debug.Log("AdMob stand-in: interstitial shown");
 			StandInPump.Later(() => this.OnAdClosed?.Invoke(this, EventArgs.Empty));
 		}
+
+		public void Destroy()
+		{
+			this.loaded = false;
+		}
 	}
 
 	public class RewardBasedVideoAd
