@@ -234,20 +234,27 @@ namespace Tests
 			{
 				CarController car = LabCar(run, out _);
 				Vector3 at = new Vector3(Lab.x, 0, Lab.z + 6);
-				switch (what)
+				NewCityCrowd crowd = Object.FindObjectOfType<NewCityCrowd>();
+				// Decisions come half a second apart, so the counter then runs down.
+				for (int i = 0; i < 25 && car.specialBrakeCounter == 0; i++)
 				{
-					case "pedestrian": Object.FindObjectOfType<NewCityCrowd>().transform.position = at; break;
-					case "player": City.Player.transform.position = at; break;
-					case "dog": City.PlayerDog.transform.position = at; break;
-					case "car": Place(Other(car), at + new Vector3(0, 0.8f, 3)); break;
-					default:
-						CarController other = Other(car);
-						other.gameObject.SetActive(true);
-						other.DoorDetector_1.position = at + Vector3.up;
-						break;
+					switch (what)
+					{
+						case "pedestrian": crowd.transform.position = at; City.Player.transform.position = Lab - 20 * Vector3.forward; break;
+						case "player": City.Player.transform.position = at; break;
+						case "dog": City.PlayerDog.transform.position = at; break;
+						case "car": Place(Other(car), at + new Vector3(0, 0.8f, 3)); break;
+						default:
+							CarController other = Other(car);
+							other.gameObject.SetActive(true);
+							other.DoorDetector_1.position = at + Vector3.up;
+							break;
+					}
+					run.Frames(1);
 				}
-				run.Frames(1);
 				Assert.InRange(car.specialBrakeCounter, seconds - 0.05f, seconds);
+				run.Frames(10);
+				Assert.Equal(Mathf.Max(0, seconds - 0.2f), car.specialBrakeCounter, 1);
 			}
 		}
 

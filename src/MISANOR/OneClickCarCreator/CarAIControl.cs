@@ -344,7 +344,7 @@
                 }
             }
 
-            timeBetweenTrafficCarDecisions = -Time.deltaTime;
+            timeBetweenTrafficCarDecisions -= Time.deltaTime;
             // These countdowns keep running every step, so a timer can reach zero while no scan is
             // being made.
             timeBetweenFrontalDecisions -= Time.deltaTime;
