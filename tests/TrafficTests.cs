@@ -222,6 +222,19 @@ namespace Tests
 			}
 		}
 
+		[Fact]
+		public void ClosedCircuitCarSlowsForAWallAhead()
+		{
+			using (Run run = new Run())
+			{
+				CarController car = LabCar(run, out _);
+				car.trafficCar = false;
+				new GameObject("wall", typeof(BoxCollider), typeof(SpecificAIWall)).transform.position = Lab + 15 * Vector3.forward;
+				run.Frames(1);
+				Assert.Equal(2f, car.speedLimiter);
+			}
+		}
+
 		[Theory]
 		[InlineData("pedestrian", 4f)]
 		[InlineData("player", 1f)]

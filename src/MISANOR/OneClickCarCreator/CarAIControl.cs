@@ -281,11 +281,13 @@
                     }
 
                     // A second, longer 20-unit sweep looks only for SpecificAIWall objects, so
-                    // walls cause slowing earlier than cars do.
+                    // walls cause slowing earlier than cars do; a wall asks for at least 1 extra,
+                    // which halves the speed multiplier.
                     if (Physics.CapsuleCast(carController.transform.position, carController.transform.position + 4 * carController.transform.forward, 2, carController.transform.forward, out hit, 20)) {
                         SpecificAIWall wall = hit.collider.GetComponent<SpecificAIWall>();
                         if (wall) {
                             aminorate = true;
+                            carController.extraSpeedLimiter = Mathf.Max(carController.extraSpeedLimiter, 1);
                         }
                     }
                     
