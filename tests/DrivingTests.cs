@@ -131,6 +131,7 @@ namespace Tests
 				float speed = car.CurrentSpeed;
 				run.Do("up Accel", "down Brake", "frames 2");
 				Assert.Equal(car.BrakeTorque, Wheel(car, "FrontLeft").brakeTorque);
+				Assert.Equal(car.BrakeTorque, Wheel(car, "RearLeft").brakeTorque);
 				Assert.True(car.CurrentSpeed < speed && CharacterManager.CHARACTER_MANAGER.BrakeSound.isPlaying);
 			}
 		}

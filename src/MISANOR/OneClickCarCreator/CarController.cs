@@ -385,10 +385,10 @@ namespace MISANOR.OneClickCarCreator
                 if (CrossPlatformInputManager.GetButton("SlowMotion"))
                 {
 
-                    if (InGameHudManagerExtended.INGAME_HUD_MANAGER_EXTENDED)
+                    if (InGameHudManagerExtended.INGAME_HUD_MANAGER_EXTENDED && CrossPlatformInputManager.GetButtonDown("SlowMotion"))
                     {
-                        // Picks one of two slow-motion sounds with equal odds: 0 to 49 gives the
-                        // first, 50 to 99 the second.
+                        // On the press, picks one of two slow-motion sounds with equal odds: 0 to
+                        // 49 gives the first, 50 to 99 the second.
                         int r = Random.Range(0, 100);
 
                         if (r < 50)
@@ -942,9 +942,13 @@ namespace MISANOR.OneClickCarCreator
 
                 //Set the handbrake.
                 //Assuming that wheels 2 and 3 are the rear wheels.
-                float handBrakeTorque = handbrake*MaxHandbrakeTorque;
-                WheelColliders[2].brakeTorque = handBrakeTorque;
-                WheelColliders[3].brakeTorque = handBrakeTorque;
+                // A pressed footbrake without the handbrake keeps what ApplyDrive set on them.
+                if (handbrake > 0 || footbrake <= 0)
+                {
+                    float handBrakeTorque = handbrake*MaxHandbrakeTorque;
+                    WheelColliders[2].brakeTorque = handBrakeTorque;
+                    WheelColliders[3].brakeTorque = handBrakeTorque;
+                }
                 //General functions
                 CalculateRevs();
                 GearChanging();
