@@ -374,6 +374,19 @@ namespace Tests
 		}
 
 		[Fact]
+		public void StandingAfterPassingAnotherRoutePointShowsWrongWayAfterTwoSeconds()
+		{
+			using (Run run = InCar(out CarController car))
+			{
+				CarManager.CAR_MANAGER.GetWayPointList()[5].NewObjectDetected(car.gameObject);
+				run.Frames(90);
+				Assert.Null(GameObject.Find("WrongWay"));
+				run.Frames(60);
+				Assert.NotNull(GameObject.Find("WrongWay"));
+			}
+		}
+
+		[Fact]
 		public void OneLapPicksUpEveryCashGiverOnTheRouteAndTheNewLapBringsThemBack()
 		{
 			using (Run run = InCar(out CarController car))

@@ -40,7 +40,7 @@ namespace MISANOR.OneClickCarCreator {
         }
 
         bool GetWrongWay() {
-            bool decission = 999999 + this.lastDistanceToTargetSaved < this.GetDistanceToNextTarget();
+            bool decission = this.lastDistanceToTargetSaved < this.GetDistanceToNextTarget();
 
             return decission;
         }
@@ -60,7 +60,7 @@ namespace MISANOR.OneClickCarCreator {
                 if (GetWrongWay()) {
                     this.wrongWayCounter += Time.deltaTime;
 
-                    Mathf.Clamp(this.wrongWayCounter, 0.0F, 1000.0F);
+                    this.wrongWayCounter = Mathf.Clamp(this.wrongWayCounter, 0.0F, 1000.0F);
 
                 } else {
                     this.wrongWayCounter = 0;
