@@ -1,5 +1,6 @@
 // On foot: the player character, getting in and out of vehicles, fuel, flying and the dog, played in the city.
 using System.Linq;
+using System.Reflection;
 using Example;
 using MISANOR.OneClickCarCreator;
 using Solvedor;
@@ -338,6 +339,27 @@ namespace Tests
 				Assert.Equal(Quaternion.identity, rotor.localRotation);
 				Assert.False(Me.GetDied());
 				run.NoErrors();
+			}
+		}
+
+		[Fact]
+		public void AHelicopterPlacedFacingEastKeepsItsHeadingAndBanksAboutItsOwnAxis()
+		{
+			MethodInfo build = typeof(Scenes).GetMethod("BuildCity", BindingFlags.NonPublic | BindingFlags.Static);
+			using (Run run = new Run(setup: () => Engine.RegisterScene(3, "City", () =>
+				{
+					build.Invoke(null, null);
+					GameObject.Find("Helicopter").transform.rotation = Quaternion.Euler(0, 90, 0);
+				})))
+			{
+				run.Reach(3);
+				AirController heli = Air("Helicopter");
+				Board(run, heli);
+				run.Do("down Accel", "frames 25", "key W", "key D", "frames 20");
+				Assert.InRange(heli.transform.eulerAngles.y, 110f, 120f);
+				Vector3 bank = heli.transform.Find("body_main").localEulerAngles;
+				Assert.Equal(0f, bank.x, 2);
+				Assert.InRange(bank.z, 330f, 340f);
 			}
 		}
 

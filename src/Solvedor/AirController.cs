@@ -47,7 +47,8 @@ public class AirController : GenericVehicleController {
   /// </summary>
   float forwardVelocity;
   /// <summary>
-  /// Yaw in degrees, wrapped into 0..360 and applied to the whole vehicle.
+  /// Yaw in degrees, taken from the placed heading in Start, wrapped into 0..360 and applied to the
+  /// whole vehicle.
   /// </summary>
   float lateralRotation;
   /// <summary>
@@ -82,6 +83,7 @@ public class AirController : GenericVehicleController {
     // Half the collider's height, so a 2 m tall collider gives a ray length of 1.1 from the
     // transform position.
     distToGround = gameObject.GetComponent<Collider>().bounds.extents.y;
+    lateralRotation = transform.eulerAngles.y;
     if(IsGrounded()){
       state = cState.grounded;
     } else {
@@ -300,10 +302,10 @@ public class AirController : GenericVehicleController {
       transform.localRotation = Quaternion.identity;
       transform.Rotate(new Vector3(0,lateralRotation,0), Space.World);
       
-      // The bank goes on the child model only, so the collider and the forward direction stay
-      // level.
+      // The bank goes on the child model only, about its own forward axis, so the collider and
+      // the forward direction stay level.
       Models.localRotation = Quaternion.identity;
-      Models.Rotate(new Vector3(0,0,-glideRotation), Space.World);    
+      Models.Rotate(new Vector3(0,0,-glideRotation), Space.Self);    
     
       // Each case uses a fresh raycast, so a take-off is detected on the frame after the aircraft
       // leaves the ground.
