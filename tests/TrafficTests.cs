@@ -109,6 +109,19 @@ namespace Tests
 			}
 		}
 
+		[Fact]
+		public void TrafficSpawnsInLowQualityWithACarChosenBeyondTheCitysCars()
+		{
+			using (Run run = new Run(setup: () => GameConfigurationExtended.SELECTED_CAR_INDEX = 20))
+			{
+				Assert.True(GameConfiguration.LOW_QUALITY_MODE);
+				run.Reach(3);
+				Assert.Equal(City.CarManager.GetWayPointList().Count, Traffic().Length);
+				Assert.Same(City.Cars[0], City.CarManager.GetActualCarController());
+				run.NoErrors();
+			}
+		}
+
 		[Theory]
 		[InlineData(CarAIControl.BrakeConditionType.NeverBrake, 0, 0.35f, 0.41f)]
 		[InlineData(CarAIControl.BrakeConditionType.TargetDistance, 0, 0.11f, 0.14f)]

@@ -94,9 +94,8 @@ namespace Solvedor
 
             if (GameConfiguration.LOW_QUALITY_MODE)
             {
-                // This assumes SELECTED_CAR_INDEX is already in range. It is only clamped later,
-                // in GetActualCarStats and GetActualCarController.
-                BasicFunctions.DisableAllShadowsForThisTransform(carControllerList[GameConfigurationExtended.SELECTED_CAR_INDEX].transform);
+                // GetActualCarController brings an out-of-range SELECTED_CAR_INDEX back to 0 first.
+                BasicFunctions.DisableAllShadowsForThisTransform(GetActualCarController().transform);
             }
 
             LoadTrafficCarList();
