@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using MISANOR.OneClickCarCreator;
 using Solvedor;
 using UnityEngine;
@@ -179,6 +180,28 @@ namespace Tests
 				again.Do("click CarRight", "frames 1");
 				Assert.Contains("ActualTotalCash: Killing pts 1000", again.Show());
 				Assert.True(Child("CarSelection", "ContinueButton").activeSelf);
+			}
+		}
+
+		[Fact]
+		public void CarSelectionPutsAHiddenCarBackAtItsOwnSpotWhenCarsAreFoundOutOfIndexOrder()
+		{
+			MethodInfo build = typeof(Example.Scenes).GetMethod("BuildMainMenu", BindingFlags.NonPublic | BindingFlags.Static);
+			GameObject Car(int i) { return Engine.Objects.First(g => g.name == "GarageCar_" + i); }
+			Vector3 spot = Vector3.zero;
+			using (Run run = new Run(setup: () => Engine.RegisterScene(1, "Main Menu", () =>
+				{
+					build.Invoke(null, null);
+					Car(0).GetComponent<CarController>().index = 1;
+					Car(1).GetComponent<CarController>().index = 0;
+					Car(0).transform.position += Vector3.right * 10;
+					spot = Car(1).transform.position;
+				})))
+			{
+				run.Reach(1);
+				run.Do("click CarRight", "frames 1");
+				Assert.Equal(spot, Car(1).transform.position);
+				run.NoErrors();
 			}
 		}
 

@@ -28,12 +28,11 @@ namespace Solvedor
 				}
 
                 carUserControlList.Add(objectList[i] as CarController);
-                // Records each car's position in the unsorted discovery order. After the sort
-                // below, originalCarPositionList[i] may not belong to carUserControlList[i].
-                originalCarPositionList.Add(carUserControlList[i].transform.position);
             }
 
             carUserControlList = carUserControlList.OrderBy(x => x.index).ToList();
+            // Recorded after the sort, so originalCarPositionList[i] belongs to carUserControlList[i].
+            originalCarPositionList = carUserControlList.Select(x => x.transform.position).ToList();
 
             sound_selectionChange = BasicFunctions.GetTransformInChildsByName(transform, "sound_selectionChange").GetComponent<AudioSource>();
 
