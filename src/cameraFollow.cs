@@ -38,7 +38,7 @@ public class cameraFollow : MonoBehaviour {
 		}
 		else
 		{
-			transform.LookAt (target, -target.up);
+			transform.LookAt (target, target.up);
 		}
 
 	}

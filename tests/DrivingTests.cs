@@ -321,6 +321,9 @@ namespace Tests
 				Assert.Equal(200f, terrain.heightmapPixelError);
 				Transform chase = GameObject.Find("ChaseCamera").transform;
 				Assert.True(Vector3.Distance(chase.position, car.transform.TransformPoint(0, 3, -3)) < 10);
+				chase.GetComponent<cameraFollow>().smoothRotation = false;
+				run.Frames(1);
+				Assert.True(Vector3.Dot(chase.up, car.transform.up) > 0.5f);
 				run.NoErrors();
 			}
 		}
