@@ -229,9 +229,13 @@ namespace Tests
 				Assert.Equal("RaceCamera", Camera.main.name);
 				Assert.True(City.Cars[0].driveAllowed);
 				Assert.False(City.Player.activeSelf || City.PlayerDog.activeSelf);
+				AudioSource open = Manager.transform.Find("CarDoorOpen").GetComponent<AudioSource>();
+				open.clip = new AudioClip { length = 0.3f };
 				Press(run, "EnterOrGetOutOfTheCar");
 				for (int i = 0; i < 100 && !Manager.GetWeAreOutOfTheCar(); i++) { run.Frames(1); }
 				Assert.True(Manager.GetWeAreOutOfTheCar());
+				// The door opened over a second ago; its sound played once and is over.
+				Assert.False(open.isPlaying);
 				// Set at the door, above the ground, he falls back onto it within a second, and the car is unhurt.
 				run.Frames(50);
 				Assert.Equal(0f, City.Player.transform.position.y, 1);

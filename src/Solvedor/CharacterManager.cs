@@ -274,12 +274,16 @@ namespace Solvedor
         bool OpenCarDoor()
         {
             float degrees = actualDrivedCar.Door.localRotation.eulerAngles.y;
+            bool wasOpen = Mathf.Approximately(degrees, 90f);
             degrees = Mathf.Lerp(degrees, 110f, 9f * Time.deltaTime);
-            // The open sound plays on every call that reaches 90, not just the first one.
+            // The open sound plays only on the call that reaches 90, not while the door stays open.
             if (degrees >= 90)
             {
-                CarDoorOpen.Stop();
-                CarDoorOpen.Play();
+                if (!wasOpen)
+                {
+                    CarDoorOpen.Stop();
+                    CarDoorOpen.Play();
+                }
                 degrees = 90f;
             }
 
