@@ -324,6 +324,25 @@ namespace Tests
 		}
 
 		[Fact]
+		public void ANamerStartedAfterAnotherIsGoneKeepsEveryLabelApart()
+		{
+			using (Run run = InCity())
+			{
+				System.Func<ObjectNamer> namer = () => new GameObject("Walker").AddComponent<ObjectNamer>();
+				Object.Destroy(namer().gameObject);
+				run.Frames(1);
+				ObjectNamer first = namer(), gone = namer();
+				run.Frames(1);
+				Object.Destroy(gone.gameObject);
+				run.Frames(1);
+				ObjectNamer late = namer();
+				run.Frames(1);
+				Assert.Equal(1, first.transform.childCount);
+				Assert.Equal(1, late.transform.childCount);
+			}
+		}
+
+		[Fact]
 		public void DrivableCarsGetGreenIconsAndGoBackToTheirSpotsBeyondTwoHundredUnits()
 		{
 			using (Run run = InCity())

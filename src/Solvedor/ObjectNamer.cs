@@ -13,7 +13,9 @@ namespace Solvedor {
 		
 		void Start()
 		{
-			// The static counter gives each label object a distinct name suffix.
+			// The static counter gives each label object a distinct name suffix, skipping names
+			// still in use after a reset.
+			while ( GameObject.Find( gameObject.name + "_text_" + specialCounter) ) specialCounter++;
 			GameObject go = BasicFunctions.CreateContainerIfNotExists( gameObject.name + "_text_" + specialCounter);
 			go.transform.parent = transform ;
 			gText = go.AddComponent<TextMesh>();
