@@ -131,6 +131,18 @@ namespace Tests
 			}
 		}
 
+		[Fact]
+		public void TheContactWandersAroundHerOwnSpot()
+		{
+			using (Run run = Town.City(12))
+			{
+				GameObject katrina = ((Mission_12)Town.Start(run, 12)).contactOrMoneyObject;
+				UnityEngine.AI.NavMeshAgent agent = katrina.GetComponent<UnityEngine.AI.NavMeshAgent>();
+				for (int i = 0; i < 1500 && !agent.hasPath; i++) { run.Frames(1); }
+				Assert.InRange(Vector3.Distance(new Vector3(-250, 0, 250), agent.destination), 0f, 57f);
+			}
+		}
+
 		[Theory]
 		[InlineData(13, true)]
 		[InlineData(15, false)]

@@ -164,6 +164,7 @@ namespace Solvedor
 
             //To do this, we need to know every priginal position and rotation per child object.
             GetAllBoneTransforms(this.transform);
+            basePosition = transform.position;
 
             // The last non-AI character to start becomes the global player reference used by all
             // AI.
@@ -567,9 +568,8 @@ namespace Solvedor
                             counterBetweenAIStates = Random.Range(4, 9);
                             if (Random.Range(0, 100) < 50)
                             {
-                                // Wander target is up to 40 units from basePosition on each axis
-                                // (integer range -40 to 39). basePosition is never set in this
-                                // class, so it stays at the world origin unless changed elsewhere.
+                                // Wander target is up to 40 units from basePosition, the spot
+                                // where the character started, on each axis (integer range -40 to 39).
                                 Vector3 differencesPoint = new Vector3(Random.Range(-40, 40), 0f, Random.Range(-40, 40));
                                     agent.SetDestination(basePosition + differencesPoint);
                                 AIState = cAIState.walking;
