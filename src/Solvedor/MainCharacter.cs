@@ -359,6 +359,8 @@ namespace Solvedor
                 weAreDied = true;
                 // Arms the one-shot ragdoll setup in UpdateWeAreDied.
                 weHaveToDie = 1;
+                lastHitPosition = lastHit;
+                lastHitStrength = hitStrength;
 
                 if (weAreAI)
                 {
@@ -815,9 +817,8 @@ namespace Solvedor
 
                 transform.position = lastPosition2;
 
-                // Direction from the last hit to the body. lastHitPosition and lastHitStrength are
-                // never assigned in this class, so they stay at their initial zero values unless
-                // changed elsewhere.
+                // Direction from the last hit to the body; Die keeps the killing hit's position
+                // and strength.
                 Vector3 forceToApply =  (transform.position - lastHitPosition).normalized;
                 Rigidbody[] arrayRigidbodies = transform.GetComponentsInChildren<Rigidbody>();
                 foreach (Rigidbody rigidbody_i in arrayRigidbodies)
@@ -848,7 +849,8 @@ namespace Solvedor
         void UpdateWeAreAlive()
         {
 
-            DetectScrollMovement();
+            if (!weAreAI)
+                DetectScrollMovement();
 
             if (controller && !controller.isGrounded)
             {
@@ -977,15 +979,17 @@ namespace Solvedor
             else
             {
                 // The half turn lasts 0.5 seconds at 360 degrees per second and is clamped at 180;
-                // the angle is not applied to the transform in this class.
+                // each step of the angle turns the character.
                 if (megaRotating)
                 {
+                    float rotationDone = actualRotationToDo;
                     actualRotationToDo += 360f * Time.deltaTime;
                     if (actualRotationToDo >= 180f)
                     {
                         actualRotationToDo = 180f;
                         megaRotating = false;
                     }
+                    transform.Rotate(0f, actualRotationToDo - rotationDone, 0f);
                 }
                 else
                 {
