@@ -564,7 +564,7 @@ namespace Solvedor
 
                                     if (actualDrivedCar.weAreAirPlane)
                                     {
-                                        MainCharacter.transform.position = -99999f * Vector3.up;
+                                        MainCharacter.transform.position = -99999f * Vector3.one;
                                     }
                                     else
                                     {

@@ -450,7 +450,7 @@ namespace Solvedor
 		        RaceOverActualCash.gameObject.SetActive(GameConfigurationExtended.PAUSE_MODE && weAreInRaceOver);
 		        RaceOverTotalCash.gameObject.SetActive(GameConfigurationExtended.PAUSE_MODE && weAreInRaceOver);
 
-                RaceOverRacePosition.SetText(lastPosition + "st");
+                RaceOverRacePosition.SetText(lastPosition + (lastPosition == 1 ? "st" : lastPosition == 2 ? "nd" : lastPosition == 3 ? "rd" : "th"));
                 RaceOverKilledAnimals.SetText("Killed animals: " + CarManagerExtended.CAR_MANAGER_EXTENDED.actualKilledAnimals);
                 RaceOverKilledPeople.SetText("Killed people: " + CarManagerExtended.CAR_MANAGER_EXTENDED.actualKilledPeople);
                 RaceOverActualCash.SetText(string.Empty);

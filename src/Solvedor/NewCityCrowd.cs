@@ -441,6 +441,7 @@ namespace Solvedor
 		
 			this.counterBetweenStateChanges -= Time.deltaTime;
 			this.timeBetweenUpdates -= Time.deltaTime;
+			this.scaredCounter -= Time.deltaTime;
 			
 			this.timeBeforeBeScared -= Time.deltaTime;
 			if (this.timeBeforeBeScared <= 0.0f)
