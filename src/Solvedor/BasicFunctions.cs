@@ -127,6 +127,3 @@ namespace Solvedor
 		}
 	}
 }
-
-// MainCharacter names this namespace; nothing from it is used.
-namespace Serialization { }

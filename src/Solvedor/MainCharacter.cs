@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.AI;
 using UnityEngine.SceneManagement;
-using Serialization;
 using System.Collections.Generic;
 using MISANOR.OneClickCarCreator;
 
