@@ -98,11 +98,10 @@ namespace Solvedor
         {
             if (MainCharacter.MAIN_CHARACTER)
             {
-                Vector3 newCenter = transform.position;
                 // The officer is activated before Resurrect is called, at this generator's
                 // position rather than the player's.
                 policeList[i].gameObject.SetActive(true);
-                policeList[i].Resurrect(false, newCenter);
+                policeList[i].Resurrect(false, transform.position);
             }
         }
 

@@ -29,7 +29,7 @@ namespace Solvedor {
           if (randIndex >= possibleCrowdList.Count) {
             randIndex = 0;
           }
-          NewCityCrowd newGenericCrowd = (NewCityCrowd)Object.Instantiate (possibleCrowdList [randIndex]);
+          NewCityCrowd newGenericCrowd = Object.Instantiate (possibleCrowdList [randIndex]);
           UnityEngine.AI.NavMeshAgent tempNavMesh = newGenericCrowd.GetComponent<UnityEngine.AI.NavMeshAgent> ();
           // The agent is off while the body is moved, so the new position is not pulled back onto
           // the navmesh from the prefab's spot.

@@ -304,7 +304,7 @@ namespace Solvedor
             {
                 // Captures whether we were already dead before this hit, so the blood call can
                 // tell a fresh AI kill from a hit on a corpse.
-                bool changeToAiAttackingFar = weAreDied;
+                bool wasDeadBefore = weAreDied;
 
                 if (weAreAI)
                 {
@@ -329,7 +329,7 @@ namespace Solvedor
 
                 // Blood is lowered half a unit; the flag is true only when this hit just killed an
                 // AI.
-                CrowdGenerator.CROWD_GENERATOR.ShowNewBlood(lastHit - 0.5f * Vector3.up, !changeToAiAttackingFar && weAreDied && weAreAI);
+                CrowdGenerator.CROWD_GENERATOR.ShowNewBlood(lastHit - 0.5f * Vector3.up, !wasDeadBefore && weAreDied && weAreAI);
             }
         }
 
@@ -384,8 +384,7 @@ namespace Solvedor
         {
             if (animator && animator.enabled)
             {
-                bool thereIsAnimation = (lastAnimationName == normal_kickAnimationName || lastAnimationName == normal_punchAnimationName || lastAnimationName == weapon_kickAnimationName || lastAnimationName == weapon_meleeAnimationName);
-                return thereIsAnimation;
+                return (lastAnimationName == normal_kickAnimationName || lastAnimationName == normal_punchAnimationName || lastAnimationName == weapon_kickAnimationName || lastAnimationName == weapon_meleeAnimationName);
             }
             else
                 return false;
@@ -480,9 +479,9 @@ namespace Solvedor
                 // Cars faster than 6 units per second kill an AI on contact with a 100 hit.
                 if (carController && carController.CurrentSpeed > 6f)
                 {
-                    bool attackFar = (carController == CarManagerExtended.CAR_MANAGER_EXTENDED.GetActualCarController());
+                    bool hitByPlayerCar = (carController == CarManagerExtended.CAR_MANAGER_EXTENDED.GetActualCarController());
 
-                    Shoot(carController.transform.position, 100f, attackFar, "OnTriggerEnter -> MainCharacter A");
+                    Shoot(carController.transform.position, 100f, hitByPlayerCar, "OnTriggerEnter -> MainCharacter A");
                 }
                 else
                 {
@@ -508,7 +507,7 @@ namespace Solvedor
 
         /// <summary>
         /// Clears all action flags, then sets them from the AI state; agent.speed is set from
-        /// targetMaxDistance, so that value is the movement speed, not a distance.
+        /// targetSpeed.
         /// </summary>
         void UpdateAI()
         {
@@ -523,7 +522,7 @@ namespace Solvedor
             action_changeWeapon = false;
             if (agent && CharacterManager.CHARACTER_MANAGER && MAIN_CHARACTER)
             {
-                float targetMaxDistance = 0f;
+                float targetSpeed = 0f;
 
                 float distanceToMainCharacter = Vector3.Distance(MAIN_CHARACTER.transform.position, transform.position);
                 if (CharacterManager.CHARACTER_MANAGER.ChaseMode || playerOwnChaseMode)
@@ -561,7 +560,7 @@ namespace Solvedor
                         {
                             action_changeWeapon = true;
                         }
-                        targetMaxDistance = 0f;
+                        targetSpeed = 0f;
                         if (counterBetweenAIStates <= 0f)
                         {
                             // Integer Random.Range(4, 9) gives a wait of 4 to 8 seconds before the
@@ -582,7 +581,7 @@ namespace Solvedor
                         {
                             action_changeWeapon = true;
                         }
-                        targetMaxDistance = 2f;
+                        targetSpeed = 2f;
 
                         action_moveForward = true;
                         if (counterBetweenAIStates <= 0f)
@@ -596,16 +595,16 @@ namespace Solvedor
                         }
                         break;
                     case cAIState.runningFromMainChar:
-                        targetMaxDistance = 4f;
+                        targetSpeed = 4f;
                         
                         action_moveForward = true;
                         action_run = true;
-                        Vector3 differencesPoint2 = MAIN_CHARACTER.transform.position;
+                        Vector3 fleeTarget = MAIN_CHARACTER.transform.position;
                         // Random.Range with swapped bounds still returns a value between them, so
                         // the flee target lands within about 400 units of the player on each axis.
-                        differencesPoint2.x += Random.Range(400, -400);
-                        differencesPoint2.z += Random.Range(400, -400);
-                        agent.SetDestination(differencesPoint2);
+                        fleeTarget.x += Random.Range(400, -400);
+                        fleeTarget.z += Random.Range(400, -400);
+                        agent.SetDestination(fleeTarget);
                         
                         break;
 
@@ -618,11 +617,11 @@ namespace Solvedor
                         // Far chasers move at speed 20 to close in, nearer ones at 4.
                         if (distanceToMainCharacter > 80f)
                         {
-                            targetMaxDistance = 20f;
+                            targetSpeed = 20f;
                         }
                         else
                         {
-                            targetMaxDistance = 4f;
+                            targetSpeed = 4f;
                         }
 
                         action_run = true;
@@ -643,7 +642,7 @@ namespace Solvedor
                         {
                             action_changeWeapon = true;
                         }
-                        targetMaxDistance = 0f;
+                        targetSpeed = 0f;
 
                         action_attack_1 = true;
                         agent.SetDestination(MAIN_CHARACTER.transform.position);
@@ -661,7 +660,7 @@ namespace Solvedor
                         {
                             action_changeWeapon = true;
                         }
-                        targetMaxDistance = 0f;
+                        targetSpeed = 0f;
 
                         action_attack_2 = true;
                         agent.SetDestination(MAIN_CHARACTER.transform.position);
@@ -678,7 +677,7 @@ namespace Solvedor
 
                 // Speed 0 in idle and attack states keeps the agent standing still while it keeps
                 // its destination.
-                agent.speed = targetMaxDistance;
+                agent.speed = targetSpeed;
 
                 // Counts down only while the agent setup is present; idle and walking use it to
                 // space decisions.
@@ -807,14 +806,14 @@ namespace Solvedor
                 UMG_Submachinegun.SetActive(false);
 
                 //If you comment this line, you will see the character model in ragdoll state with his original position ;)
-                Vector3 lastPosition2 = transform.position;
+                Vector3 lastPosition = transform.position;
 
                 for (int i = 0; i < boneTransforms.Count; i++)
                 {
                     boneTransforms[i].transform.LoadWorld(boneTransforms[i]);
                 }
 
-                transform.position = lastPosition2;
+                transform.position = lastPosition;
 
                 // Direction from the last hit to the body; Die keeps the killing hit's position
                 // and strength.
@@ -1074,7 +1073,7 @@ namespace Solvedor
                                 //ataques
                                 if (action_attack_1)
                                 {
-                                    bool shootDecaliNeugut = false;
+                                    bool shotLanded = false;
                                     // Shot cadence: integer Random.Range(1, 2) always gives 1
                                     // second for AI; shotgun and rifle 0.2, submachine gun 0.1
                                     // seconds for the player.
@@ -1107,7 +1106,7 @@ namespace Solvedor
                                             if (Vector3.Distance(transform.position, MAIN_CHARACTER.transform.position) < 25f && Random.Range(0, 100) < 50)
                                             {
                                                 MAIN_CHARACTER.Shoot(MAIN_CHARACTER.transform.position, Random.Range(1,10),false, "UpdateWeAreAlive A");
-                                                shootDecaliNeugut = true;
+                                                shotLanded = true;
                                             }
                                         }
                                         else
@@ -1125,7 +1124,7 @@ namespace Solvedor
                                                 {
                                                     // Player hits on characters deal 20 to 199 damage.
                                                     mc.Shoot(hit.transform.position, Random.Range(20,200), !weAreAI, "UpdateWeAreAlive B");
-                                                    shootDecaliNeugut = true;
+                                                    shotLanded = true;
                                                 }
                                                 else
                                                 {
@@ -1136,28 +1135,28 @@ namespace Solvedor
                                                     if (carController)
                                                     {
                                                         carController.Shoot();
-                                                        shootDecaliNeugut = true;
+                                                        shotLanded = true;
                                                     }
                                                     else
                                                     {
 
-                                                        NewCityCrowd pedestrianKiller = hit.collider.GetComponent<NewCityCrowd>();
-                                                        if (!pedestrianKiller)
-                                                            pedestrianKiller = hit.collider.transform.GetParentNewCityCrowd();
-                                                        if (pedestrianKiller)
+                                                        NewCityCrowd hitPedestrian = hit.collider.GetComponent<NewCityCrowd>();
+                                                        if (!hitPedestrian)
+                                                            hitPedestrian = hit.collider.transform.GetParentNewCityCrowd();
+                                                        if (hitPedestrian)
                                                         {
-                                                            pedestrianKiller.Die(transform.position, 90f, true, "cSelectedWeapon.shootgun");
-                                                            shootDecaliNeugut = true;
+                                                            hitPedestrian.Die(transform.position, 90f, true, "cSelectedWeapon.shootgun");
+                                                            shotLanded = true;
                                                         }
                                                         else
                                                         if (sparkParticle)
                                                         {
                                                             // Sparks are jittered by up to 0.15 units per axis
                                                             // and removed after half a second.
-                                                            Vector3 yourOwnConstantNoise = new Vector3(0.15f * Random.Range(-1f, 1f), 0.15f * Random.Range(-1f, 1f), 0.15f * Random.Range(-1f, 1f));
-                                                            GameObject particle = Instantiate(sparkParticle, hit.point + yourOwnConstantNoise, Quaternion.FromToRotation(Vector3.up, hit.normal));
+                                                            Vector3 sparkJitter = new Vector3(0.15f * Random.Range(-1f, 1f), 0.15f * Random.Range(-1f, 1f), 0.15f * Random.Range(-1f, 1f));
+                                                            GameObject particle = Instantiate(sparkParticle, hit.point + sparkJitter, Quaternion.FromToRotation(Vector3.up, hit.normal));
                                                             Destroy(particle, 0.5f);
-                                                            shootDecaliNeugut = true;
+                                                            shotLanded = true;
                                                         }
                                                     }
                                                 }
@@ -1168,7 +1167,7 @@ namespace Solvedor
 
                                     // Sound, flash and shoot clip play only when the shot hit
                                     // something or drew sparks.
-                                    if (shootDecaliNeugut)
+                                    if (shotLanded)
                                     {
 
                                         if (selectedWeapon == cSelectedWeapon.shootgun)
