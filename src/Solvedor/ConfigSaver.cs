@@ -36,8 +36,8 @@ namespace Solvedor {
 			}
 			catch ( Exception ){
 				Debug.Log("Create file in " + filePath ) ;
-				StreamWriter sr = new StreamWriter(filePath);
-				sr.Close();
+				StreamWriter sw = new StreamWriter(filePath);
+				sw.Close();
 			}
 		}
 

@@ -28,7 +28,7 @@ namespace Solvedor
 				//SHOW THE PLAYER INDICATOR
 				if(playerIndicator == null)
 				{
-					playerIndicator = GameObject.Instantiate(GenericMiniMapArrowWithFogPrefab) as GameObject;
+					playerIndicator = GameObject.Instantiate(GenericMiniMapArrowWithFogPrefab);
 					
 					GameObject indicatorsContainer = BasicFunctions.CreateContainerIfNotExists("_MAIN_PLAYER_INDICATORS");
 					playerIndicator.transform.parent = indicatorsContainer.transform ;

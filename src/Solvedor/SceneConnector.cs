@@ -44,7 +44,7 @@ namespace Solvedor
 			GoToLevel (1, 2);
 		}
 
-		public void GoToLevel(int l, float loadingTime)
+		public void GoToLevel(int level, float loadingTime)
 		{
 			this.counterBeforeRemovingLoadingScreen = loadingTime;
 			// A positive loading time shows the background fully opaque; zero skips it, as the
@@ -58,7 +58,7 @@ namespace Solvedor
 				this.LoadingBG.SetFading(0f);
 			}
 			this.previousLevel = actualLevel;
-			this.actualLevel = l;
+			this.actualLevel = level;
 			// The load happens on the fourth following Update, not in this call.
 			counterBeforeLoad = 4;
 			GameConfigurationExtended.PAUSE_MODE = false;

@@ -25,16 +25,16 @@ namespace Solvedor {
 				ActualSelectedScene.RestartScaleAnimation();
 				ActualSelectedScene.GetImageComponent().sprite = SceneSelectionManager.SCENE_SELECTION_MANAGER.GetActualSceneSprite();
 			}
-			// Despite the name, true means the track is unlocked: value 1 in the saved list,
-			// indexed by the selected scene.
-			bool isLocked = ConfigSaver.CONFIG_SAVER.parameters.listOfUnlockedTracks[GameConfigurationExtended.SELECTED_SCENE_INDEX] == 1;
-			ContinueButton.SetActive( isLocked );
-			LockedTrack.SetActive( ! isLocked );
+			// True when the track is unlocked: value 1 in the saved list, indexed by the selected
+			// scene.
+			bool isUnlocked = ConfigSaver.CONFIG_SAVER.parameters.listOfUnlockedTracks[GameConfigurationExtended.SELECTED_SCENE_INDEX] == 1;
+			ContinueButton.SetActive( isUnlocked );
+			LockedTrack.SetActive( ! isUnlocked );
 			// Locked tracks are shown dimmed to a quarter brightness.
-			if ( ! isLocked ) { ActualSelectedScene.GetImageComponent().color = new Color( .25f , .25f , .25f , 1.0f ); }
+			if ( ! isUnlocked ) { ActualSelectedScene.GetImageComponent().color = new Color( .25f , .25f , .25f , 1.0f ); }
 			else {  ActualSelectedScene.GetImageComponent().color = Color.white; }
 
-			FacebookButton.SetActive( ! isLocked );
+			FacebookButton.SetActive( ! isUnlocked );
 		}		
 	}
 }

@@ -42,11 +42,11 @@ namespace Solvedor
 			
 				// Indices run from -half to half-1, so the default 128 gives 128 by 128 = 16384
 				// tiles spaced 50 units apart.
-				int numberOfWaterTiles = this.tileNumber / 2;
+				int halfTileNumber = this.tileNumber / 2;
 			
-				for ( int i = -numberOfWaterTiles; i < numberOfWaterTiles; i++)
+				for ( int i = -halfTileNumber; i < halfTileNumber; i++)
 				{
-					for ( int j = -numberOfWaterTiles; j < numberOfWaterTiles; j++)
+					for ( int j = -halfTileNumber; j < halfTileNumber; j++)
 					{
 						GameObject tile = Instantiate( this.waterTile);
 						tile.transform.position = new Vector3(50 * i , 0, 50 * j);
