@@ -177,8 +177,7 @@ public class AirController : GenericVehicleController {
           upwardVelocity = 9f;
         } else {
           if(forwardVelocity>10){
-            float n = forwardVelocity/normalMaxForwardVelocity;
-            upwardVelocity = 4f*n;
+            upwardVelocity = 4f*(forwardVelocity/normalMaxForwardVelocity);
           }
         }
       } else {
@@ -291,11 +290,9 @@ public class AirController : GenericVehicleController {
         lateralRotation=360;
       }
       
-      Vector3 newVelocity = rigidBody.velocity;
       // The velocity is replaced rather than added to, so gravity and collision impulses do not
       // build up while flying.
-      newVelocity = forwardVelocity*transform.forward + upwardVelocity*Vector3.up;
-      rigidBody.velocity = newVelocity;
+      rigidBody.velocity = forwardVelocity*transform.forward + upwardVelocity*Vector3.up;
 
       // Rebuilding from identity discards any pitch or roll that physics added, which keeps the
       // vehicle level with only its yaw.

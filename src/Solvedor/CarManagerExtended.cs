@@ -138,13 +138,13 @@ namespace Solvedor
             {
                 timeBetweenTrafficCarsChecks = 0.1f;
 
-                Transform t = CharacterManager.CHARACTER_MANAGER.GetActualMainCharacterTransform();
+                Transform mainCharacterTransform = CharacterManager.CHARACTER_MANAGER.GetActualMainCharacterTransform();
 
                 for (int i = actualTrafficCarCheck * jumpBetweenTrafficCarChecks; i < (actualTrafficCarCheck + 1) * jumpBetweenTrafficCarChecks; i++)
                 {
                     if (i < trafficCarList.Count)
                     {
-                        trafficCarList[i].CheckActivation(t);
+                        trafficCarList[i].CheckActivation(mainCharacterTransform);
                     }
                 }
 
@@ -172,22 +172,20 @@ namespace Solvedor
 
             if (priceTextFile)
             {
-                string t = priceTextFile.text;
-
                 // Each line maps to the car index with the same number. A line that fails to parse
                 // gets 888888. A file with more than MAX_SAVED_CARS lines throws on the indexer.
-                List<string> lst = t.Split(new char[] { '\n' }).ToList();
+                List<string> lst = priceTextFile.text.Split(new char[] { '\n' }).ToList();
 
                 for (int i = 0; i < lst.Count; i++)
                 {
-                    int num = 888888;
+                    int price;
 
-                    if (!int.TryParse(lst[i], out num))
+                    if (!int.TryParse(lst[i], out price))
                     {
-                        num = 888888;
+                        price = 888888;
                     }
 
-                    priceListForCars[i] = num;
+                    priceListForCars[i] = price;
                 }
             }
 		}
@@ -196,9 +194,7 @@ namespace Solvedor
 		{
             if (nameTextFile)
             {
-                string t = nameTextFile.text;
-
-                List<string> lst = t.Split(new char[] { '\n' }).ToList();
+                List<string> lst = nameTextFile.text.Split(new char[] { '\n' }).ToList();
 
                 for (int i = 0; i < lst.Count; i++)
                 {
@@ -260,18 +256,18 @@ namespace Solvedor
 
                 // Integer division counts full laps only. For example, 25 waypoints passed on a
                 // 10-waypoint circuit gives 2.
-                int l = carStats.numWayPointsPassed / wayPointList.Count();
+                int lapCount = carStats.numWayPointsPassed / wayPointList.Count();
 
                 // This runs as a side effect of reading the lap count. It sets the flag that
                 // Update uses to reactivate the cash givers.
-                if (l > lastLapCounter && l > 0)
+                if (lapCount > lastLapCounter && lapCount > 0)
                 {
                     weHaveToResetAllCashGivers = true;
                 }
 
-                lastLapCounter = l;
+                lastLapCounter = lapCount;
 
-                return l;
+                return lapCount;
             }
 
             return 0;

@@ -22,9 +22,8 @@ namespace Solvedor {
 			for (int i = 0; i < this.carList.Count; i++) {
 				this.basePositionList.Add (this.carList [i].transform.position);
 				this.baseRotationList.Add (this.carList [i].transform.rotation);
-				GameObject tempIndicator = (GameObject) Object.Instantiate (this.GenericMiniMapIconForDrivableCarsPrefab);
-				GameObject tempIndicatorContainer = BasicFunctions.CreateContainerIfNotExists ("_DRIVABLE_CAR_INDICATORS");
-				tempIndicator.transform.parent = tempIndicatorContainer.transform;
+				GameObject tempIndicator = Object.Instantiate (this.GenericMiniMapIconForDrivableCarsPrefab);
+				tempIndicator.transform.parent = BasicFunctions.CreateContainerIfNotExists ("_DRIVABLE_CAR_INDICATORS").transform;
 				tempIndicator.GetComponent<Renderer> ().material.color = Color.green;
 				this.indicatorList.Add (tempIndicator);
 			}
@@ -41,16 +40,14 @@ namespace Solvedor {
 				float maxShowDist = 25;
 				if (CharacterManager.CHARACTER_MANAGER != null && this.carList.Count > 0) {
 					Transform mainCharTransform = CharacterManager.CHARACTER_MANAGER.GetActualMainCharacterTransform ();
-					Vector3 mainCharPos = mainCharTransform.position;
 					int tempHandledCarIndex = this.actualHandledCarIndex;
 					this.actualHandledCarIndex++;
 					if (this.actualHandledCarIndex >= this.carList.Count) {
 						this.actualHandledCarIndex = 0;
 					}
-					float tempDist2 = Vector3.Distance (mainCharPos, this.carList [tempHandledCarIndex].transform.position);
 					// Cars over 200 units away go back to their start pose and are disabled until
 					// the player comes near again.
-					if (tempDist2 > 200) {
+					if (Vector3.Distance (mainCharTransform.position, this.carList [tempHandledCarIndex].transform.position) > 200) {
 						if (this.carList [tempHandledCarIndex].transform.position != this.basePositionList [tempHandledCarIndex]) {
 							this.carList [tempHandledCarIndex].transform.position = this.basePositionList [tempHandledCarIndex];
 							this.carList [tempHandledCarIndex].transform.rotation = this.baseRotationList [tempHandledCarIndex];
@@ -69,7 +66,6 @@ namespace Solvedor {
 						// the car's direction.
 						Vector3 dir = (this.carList [tempHandledCarIndex].transform.position - mainCharTransform.position).normalized;
 						Vector3 finalTargetPos = mainCharTransform.position + (dir * maxShowDist);
-						finalTargetPos.y = this.transform.position.y;
 						finalTargetPos.y = 350;
 						this.indicatorList [tempHandledCarIndex].transform.position = finalTargetPos;
 					}

@@ -56,22 +56,22 @@ namespace Solvedor
 				case cOwnState.lookForEnabledEnemies:
 					// Counts enemies that are both active and alive; a deactivated enemy counts as
 					// eliminated.
-					int priceCalculator = 0;
+					int aliveEnemies = 0;
 					for (int i = 0; i < this.enemyList.Count; i++)
 					{
 						if ((this.enemyList[i].gameObject.activeSelf == true) && (this.enemyList[i].GetDied() == false))
 						{
-							priceCalculator ++;
+							aliveEnemies ++;
 						}
 					}
 
-					if (priceCalculator == 0)
+					if (aliveEnemies == 0)
 					{
 						this.ownState = cOwnState.finishing;
 					}
 					else
 					{
-						InGameHudManagerExtended.INGAME_HUD_MANAGER_EXTENDED.MissionInformationText =  priceCalculator+" ENEMIES STILL ALIVE!";
+						InGameHudManagerExtended.INGAME_HUD_MANAGER_EXTENDED.MissionInformationText =  aliveEnemies+" ENEMIES STILL ALIVE!";
 					}
 					
 					break;

@@ -50,23 +50,23 @@ namespace Solvedor
 				break;
 			case cOwnState.lookForEnabledEnemies:	
 				
-				int num = 0;
+				int aliveEnemies = 0;
 				for(int i = 0; i < enemyList.Count; i++)
 				{
 					// An enemy counts only while its object is active and it is not dead.
 					// Deactivating one counts the same as killing it.
 					if(enemyList[i].gameObject.activeSelf && !enemyList[i].GetDied())
 					{
-						num++;
+						aliveEnemies++;
 					}
 				}
-				if(num == 0)
+				if(aliveEnemies == 0)
 				{
 					ownState = cOwnState.finishing;
 				}
 				else
 				{
-					InGameHudManagerExtended.INGAME_HUD_MANAGER_EXTENDED.MissionInformationText = num + " ASSASSINS STILL ALIVE!";
+					InGameHudManagerExtended.INGAME_HUD_MANAGER_EXTENDED.MissionInformationText = aliveEnemies + " ASSASSINS STILL ALIVE!";
 				}
 				break;
 			case cOwnState.finishing:	

@@ -33,19 +33,19 @@ namespace Solvedor
 			{
 			case cOwnState.flying:	
 				
-				bool objectivePenetrated = false;
+				bool objectiveMet = false;
 				
 				if(weNeedAPlane)
 				{
-					objectivePenetrated =  (CharacterManager.CHARACTER_MANAGER.GetActualDrivedCarIsAPlane() 
+					objectiveMet =  (CharacterManager.CHARACTER_MANAGER.GetActualDrivedCarIsAPlane() 
 						&& CharacterManager.CHARACTER_MANAGER.GetActualDrivedCardIsOnTheAir());
 				}
 				else
 				{
-					objectivePenetrated =  (CharacterManager.CHARACTER_MANAGER.GetActualDrivedCarIsAnHelicopter()
+					objectiveMet =  (CharacterManager.CHARACTER_MANAGER.GetActualDrivedCarIsAnHelicopter()
 											&& CharacterManager.CHARACTER_MANAGER.GetActualDrivedCardIsOnTheAir());
 				}
-				if(objectivePenetrated)
+				if(objectiveMet)
 				{
 					InGameHudManagerExtended.INGAME_HUD_MANAGER_EXTENDED.MissionInformationText =  (int)counterFliying  + " SECONDS FLYING!";
 					counterFliying += Time.deltaTime;

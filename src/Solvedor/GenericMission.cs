@@ -122,10 +122,9 @@ namespace Solvedor
 		
 		public void LoadIndicator(GameObject indicatorPrefab)
 		{
-			indicator = GameObject.Instantiate(indicatorPrefab) as GameObject;
+			indicator = GameObject.Instantiate(indicatorPrefab);
 			
-			GameObject indicatorsContainer = BasicFunctions.CreateContainerIfNotExists("_MISSIONS_INDICATORS");
-			indicator.transform.parent = indicatorsContainer.transform ;
+			indicator.transform.parent = BasicFunctions.CreateContainerIfNotExists("_MISSIONS_INDICATORS").transform ;
 			
 			indicator.GetComponent<Renderer>().enabled = false;
 			indicator.GetComponent<Renderer>().material.color = Color.blue;
@@ -201,11 +200,11 @@ namespace Solvedor
 							if(indicator && CharacterManager.CHARACTER_MANAGER)
 							{
 						Transform main = CharacterManager.CHARACTER_MANAGER.GetActualMainCharacterTransform();
-						float proportion = 25.0f;
+						float maxShowDist = 25.0f;
 							// Within 25 units the indicator sits over the mission, lifted to y=400. Further away it is
 							// clamped to a 25-unit ring around the player in the mission's
 							// direction, so it stays at the minimap edge.
-							if(Vector3.Distance(transform.position,main.position) < proportion)
+							if(Vector3.Distance(transform.position,main.position) < maxShowDist)
 									{
 						Vector3 pos = transform.position;
 						pos.y = 400.0f;
@@ -214,8 +213,7 @@ namespace Solvedor
 									else
 									{
 						Vector3 dir = (transform.position - main.position).normalized;
-						Vector3 finalPoss = main.position + proportion*dir ;
-						finalPoss.y = transform.position.y;
+						Vector3 finalPoss = main.position + maxShowDist*dir ;
 						finalPoss.y = 400.0f;
 						indicator.transform.position = finalPoss;
 									}

@@ -92,9 +92,9 @@ namespace Solvedor
 				}
 				break;
 			case cOwnState.runFromTheCar:	
-				float distance2 = Vector3.Distance(CharacterManager.CHARACTER_MANAGER.GetActualMainCharacterTransform().position,
+				float distanceFromLeavePosition = Vector3.Distance(CharacterManager.CHARACTER_MANAGER.GetActualMainCharacterTransform().position,
 													vehicleLeavePosition);
-				if(distance2 > 100.0f)
+				if(distanceFromLeavePosition > 100.0f)
 				{
 					// The car is hidden on success. Reset does not reactivate it, so a later run
 					// would start with it inactive.

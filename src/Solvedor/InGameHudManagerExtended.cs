@@ -144,7 +144,6 @@ namespace Solvedor
 		        // allows it.
 		        ScoresContainer.transform.localPosition = new Vector3(0, 600, 0);
 
-                InGameContainer = BasicFunctions.GetTransformInChildsByName(transform, "InGameContainer").gameObject;
                 PoliceSiren = BasicFunctions.GetTransformInChildsByName(transform, "PoliceSiren");
                 // Base positions are captured before any hiding, so buttons moved to
                 // TOO_FAR_POSITION can be restored later.
@@ -511,32 +510,32 @@ namespace Solvedor
 			        // a third of a second and returns in about one second.
 			        if (startIndicatorIndex <= 0)
 			        {
-				        Vector3 a = ScoresContainer.transform.localPosition;
+				        Vector3 scoresPosition = ScoresContainer.transform.localPosition;
 
 				        if (weAreInRaceOver)
 				        {
-					        if (a.y < 600)
+					        if (scoresPosition.y < 600)
 					        {
-						        a.y += 1800 * Time.deltaTime;
+						        scoresPosition.y += 1800 * Time.deltaTime;
 					        }
 					        else
 					        {
-						        a.y = 600;
+						        scoresPosition.y = 600;
 					        }
 				        }
 				        else
 				        {
-					        if (a.y > 0)
+					        if (scoresPosition.y > 0)
 					        {
-						        a.y -= 600 * Time.deltaTime;
+						        scoresPosition.y -= 600 * Time.deltaTime;
 					        }
 					        else
 					        {
-						        a.y = 0;
+						        scoresPosition.y = 0;
 					        }
 				        }
 
-				        ScoresContainer.transform.localPosition = a;
+				        ScoresContainer.transform.localPosition = scoresPosition;
 			        }
 		        }
 
@@ -596,9 +595,9 @@ namespace Solvedor
                     // The speed label only updates when the integer speed differs from the last
                     // shown value by at least 2. This stops the text from flickering between
                     // neighbouring values.
-                    int CurrentSpeed = Mathf.Abs((int)CarManagerExtended.CAR_MANAGER_EXTENDED.GetActualCarController().CurrentSpeed - lastSpeed);
+                    int speedChange = Mathf.Abs((int)CarManagerExtended.CAR_MANAGER_EXTENDED.GetActualCarController().CurrentSpeed - lastSpeed);
 
-                    if (CurrentSpeed > 1.9f)
+                    if (speedChange > 1.9f)
                     {
                         lastSpeed = (int)CarManagerExtended.CAR_MANAGER_EXTENDED.GetActualCarController().CurrentSpeed;
                         ActualCarSpeed.SetText((visualSpeedMultiplier * lastSpeed).ToString() + " MPH");
@@ -652,8 +651,7 @@ namespace Solvedor
 
                 if (CharacterManager.CHARACTER_MANAGER) 
 		        {
-			        bool isAnyHidden = false;
-			        EnterOrGetOutOfTheCar.SetActive(CharacterManager.CHARACTER_MANAGER.GetThereIsCarNear() && !isAnyHidden);
+			        EnterOrGetOutOfTheCar.SetActive(CharacterManager.CHARACTER_MANAGER.GetThereIsCarNear());
 		        }
 
                 Color myUIColor = this.Crosshair.color;

@@ -86,9 +86,9 @@ namespace Solvedor
 			actualEnabledMission = null;
 		}
 		
-		public void SetActualEnabledMission(GenericMission m)
+		public void SetActualEnabledMission(GenericMission mission)
 		{
-			actualEnabledMission = m;
+			actualEnabledMission = mission;
 		}
 		public bool GetWeAreShowingContract()
 		{
