@@ -1,4 +1,4 @@
-// Tests of the scenery, effects and helpers (issue 11): the sea and the props from the start, then
+// Tests of the scenery, effects and helpers: the sea and the props from the start, then
 // the rules that can break.
 using System.Linq;
 using Example;

@@ -1,4 +1,4 @@
-// Tests of the AI and traffic cars (issue 7): the city's traffic from the start, then the AI's
+// Tests of the AI and traffic cars: the city's traffic from the start, then the AI's
 // branches on a traffic car taken to an empty spot of the city.
 using System.Linq;
 using Example;

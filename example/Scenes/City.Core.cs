@@ -1,4 +1,3 @@
-// CITY CORE READY
 // Scene 3, the city, core part: the ground, the player character with CharacterManager and its
 // cameras, the player's drivable cars, the waypoint route with CarManagerExtended, the mission
 // manager, the minimap, the drivable vehicle manager and the in-game HUD.
