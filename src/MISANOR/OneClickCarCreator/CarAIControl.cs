@@ -128,12 +128,11 @@
                 return;
             }
 
-            float distanceMultiplier = 1;
 
 
             float distance = Vector3.Distance(this.carController.transform.position, obstacle.transform.position);
 
-            distanceMultiplier = distance;
+            float distanceMultiplier = distance;
 
             if (action == 1) {
                 // A close obstacle approached at more than 40% of top speed doubles the offset and
@@ -203,15 +202,15 @@
 
                         // The checks run in a fixed order and only the first parent type found
                         // counts: crowd member, main character, dog, then car.
-                        Solvedor.NewCityCrowd nn = Solvedor.BasicFunctions.GetParentNewCityCrowd(hit.collider.transform);
-                        if (nn) {
+                        Solvedor.NewCityCrowd crowd = Solvedor.BasicFunctions.GetParentNewCityCrowd(hit.collider.transform);
+                        if (crowd) {
                             this.carController.specialBrakeCounter = 4;
                             if (this.debug) {
                                 Debug.Log("newCityCrowd detected");
                             }
                         } else {
-                            Solvedor.MainCharacter kk = Solvedor.BasicFunctions.GetParentMainCharacter(hit.collider.transform);
-                            if (kk) {
+                            Solvedor.MainCharacter mainCharacter = Solvedor.BasicFunctions.GetParentMainCharacter(hit.collider.transform);
+                            if (mainCharacter) {
                                 // The main character gets a shorter brake count (1) than crowds,
                                 // dogs and cars (4).
                                 this.carController.specialBrakeCounter = 1;
@@ -219,15 +218,15 @@
                                     Debug.Log("mainCharacter detected");
                                 }
                             } else {
-                                Solvedor.DogControl mm = Solvedor.BasicFunctions.GetParentDogControl(hit.collider.transform);
-                                if (mm) {
+                                Solvedor.DogControl dog = Solvedor.BasicFunctions.GetParentDogControl(hit.collider.transform);
+                                if (dog) {
                                     this.carController.specialBrakeCounter = 4;
                                     if (this.debug) {
                                         Debug.Log("dogControl detected");
                                     }
                                 } else {
-                                    CarController ll = BasicFunctions.GetParentVehicleController(hit.collider.transform) as CarController;
-                                    if (ll) {
+                                    CarController otherCar = BasicFunctions.GetParentVehicleController(hit.collider.transform) as CarController;
+                                    if (otherCar) {
                                         this.carController.specialBrakeCounter = 4;
                                         if (this.debug) {
                                             Debug.Log("otherCarAI detected");
@@ -260,19 +259,19 @@
                     }
                     if (Physics.CapsuleCast(carController.transform.position, carController.transform.position + 4 * carController.transform.forward, radius, carController.transform.forward, out hit, 6)) {
 
-                        CarController ll = BasicFunctions.GetParentVehicleController(hit.collider.transform) as CarController;
-                        CarAIControl myAIControl = null;
-                        if (ll) {
-                            myAIControl = ll.gameObject.GetComponent<CarAIControl>();
+                        CarController otherCar = BasicFunctions.GetParentVehicleController(hit.collider.transform) as CarController;
+                        CarAIControl otherAIControl = null;
+                        if (otherCar) {
+                            otherAIControl = otherCar.gameObject.GetComponent<CarAIControl>();
                         }
                         // Only a car whose own CarAIControl is enabled counts, because its
                         // speedLimiter is only maintained by that component.
-                        if (ll && myAIControl && myAIControl.enabled) {
+                        if (otherCar && otherAIControl && otherAIControl.enabled) {
                             aminorate = true;
                             // Following a car whose limiter is 1.5 gives 0.8 × 1.5 = 1.2 extra, so
                             // this car's limiter becomes 2.2 and its speed multiplier drops below
                             // the leader's.
-                            carController.extraSpeedLimiter = 0.8F * ll.speedLimiter;
+                            carController.extraSpeedLimiter = 0.8F * otherCar.speedLimiter;
 
                             if (this.carController.extraSpeedLimiter <= 0) {
                                 this.carController.extraSpeedLimiter = 0;
@@ -317,7 +316,7 @@
                         timeBetweenFrontalDecisions = Random.Range(0.2F, 0.4F);
 
                         InvissibleObjectForAI invissible = hit.collider.transform.GetComponent<InvissibleObjectForAI>();
-                        WayPoint pp = hit.collider.transform.GetComponent<WayPoint>();
+                        WayPoint wayPoint = hit.collider.transform.GetComponent<WayPoint>();
                         WayPointDetector detector = hit.collider.transform.GetComponent<WayPointDetector>();
                         // This local hides the field of the same name: it is the car that was hit,
                         // not this car's own controller.
@@ -338,7 +337,7 @@
                         // Anything that is not a waypoint, a waypoint detector, an invisible
                         // marker or a car is always avoided; cars are avoided only when the forced
                         // dodge was drawn.
-                        if (decideToForceToAvoid || (invissible == null && pp == null && detector == null && carController == null)) {
+                        if (decideToForceToAvoid || (invissible == null && wayPoint == null && detector == null && carController == null)) {
                             AvoidObstacle(hit.transform);
                         }
                        
@@ -674,7 +673,7 @@
             if (this.staticCar || !target || !this.Driving)
             {
                 // no target, so just do nothing
-                carController.Move(0, 0, 0, 1, ((UnityEngine.Object)this.gameObject).name + " -> FixedUpdate A");
+                carController.Move(0, 0, 0, 1, this.gameObject.name + " -> FixedUpdate A");
             }
             else
             {
@@ -683,12 +682,12 @@
                 Vector3 finalTargetDirection = target.forward;
                 // The target's right axis is the lateral direction along which both avoidance
                 // offsets and wander shift the aim point.
-                Vector3 finalTargetSpeed = target.right;
+                Vector3 finalTargetRight = target.right;
 
                 // While the reverse countdown runs, the car reverses and the step ends early, so
                 // no braking logic, scans or steering happen.
                 if (counterToGoBackBecauseWeWasFreezed > 0) {
-                    carController.Move(0, -1, -1, -1, ((UnityEngine.Object)this.gameObject).name + " -> FixedUpdate B");
+                    carController.Move(0, -1, -1, -1, this.gameObject.name + " -> FixedUpdate B");
 
                     EnableAIAgentHandle();
 
@@ -770,9 +769,9 @@
                 // ±LateralWanderDistance (3 by default) along the target's right axis.
                 if (Time.time < AvoidOtherCarTime) {
                     finalMaxSpeed *= AvoidOtherCarSlowdown;
-                    offsetTargetPos += finalTargetSpeed * AvoidPathOffset;
+                    offsetTargetPos += finalTargetRight * AvoidPathOffset;
                 } else {
-                    offsetTargetPos += finalTargetSpeed*
+                    offsetTargetPos += finalTargetRight*
                                   (Mathf.PerlinNoise(Time.time*LateralWanderSpeed, RandomPerlin)*2 - 1)*LateralWanderDistance;
                 }
 
@@ -802,7 +801,7 @@
 
                 
                 // pass the input to the car!
-                carController.Move(steer, accel, accel, 0f, ((UnityEngine.Object)this.gameObject).name + " -> FixedUpdate C");
+                carController.Move(steer, accel, accel, 0f, this.gameObject.name + " -> FixedUpdate C");
 
                 // Reaching the target only stops the car when StopWhenTargetReached is set;
                 // Driving then stays false until something sets it again.

@@ -455,9 +455,7 @@ namespace MISANOR.OneClickCarCreator
 
                             Rigidbody r = GetComponent<Rigidbody>();
 
-                            Vector3 newSpeed = r.velocity + Random.Range(60, 100) * Vector3.up;
-
-                            r.velocity = newSpeed;
+                            r.velocity += Random.Range(60, 100) * Vector3.up;
                         }
                     }
                 }
@@ -623,7 +621,6 @@ namespace MISANOR.OneClickCarCreator
                     break;
 
                 case CarDriveType.FrontWheelDrive:
-                    wheelHit2 = new WheelHit();
                     WheelColliders[0].GetGroundHit(out wheelHit2);
                     AdjustTorque(wheelHit2.forwardSlip);
 
@@ -678,16 +675,16 @@ namespace MISANOR.OneClickCarCreator
         /// </summary>
         private void GearChanging()
         {
-            float f = Mathf.Abs(CurrentSpeed / MaxSpeed);
+            float speedRatio = Mathf.Abs(CurrentSpeed / MaxSpeed);
             float upgearlimit = (1 / (float)NoOfGears) * (GearNum + 1);
             float downgearlimit = (1 / (float)NoOfGears) * GearNum;
 
-            if (GearNum > 0 && f < downgearlimit)
+            if (GearNum > 0 && speedRatio < downgearlimit)
             {
                 GearNum--;
             }
 
-            if (f > upgearlimit && (GearNum < (NoOfGears - 1)))
+            if (speedRatio > upgearlimit && (GearNum < (NoOfGears - 1)))
             {
                 GearNum++;
             }
@@ -720,21 +717,19 @@ namespace MISANOR.OneClickCarCreator
             if (BasicFunctions.GetTransformInChildsByName(transform, "Parts"))
             {
 
-                GameObject partsObj = BasicFunctions.GetTransformInChildsByName(transform, "Parts").gameObject;
-
-                partsObj.SetActive(enable);
+                BasicFunctions.GetTransformInChildsByName(transform, "Parts").gameObject.SetActive(enable);
             }
             
         }
 
         void CalculateGearFactor()
         {
-            float f = (1 / (float)NoOfGears);
+            float gearBandSize = (1 / (float)NoOfGears);
 
             // Position of the speed ratio inside the current gear's band. For example, with 5
             // gears in gear 1, a ratio of 0.3 gives 0.5. The next line eases GearFactor toward it
             // at rate 5 per second.
-            var targetGearFactor = Mathf.InverseLerp(f * GearNum, f * (GearNum + 1), Mathf.Abs(CurrentSpeed / MaxSpeed));
+            var targetGearFactor = Mathf.InverseLerp(gearBandSize * GearNum, gearBandSize * (GearNum + 1), Mathf.Abs(CurrentSpeed / MaxSpeed));
 
             GearFactor = Mathf.Lerp(GearFactor, targetGearFactor, Time.deltaTime * 5f);
         }
@@ -839,7 +834,7 @@ namespace MISANOR.OneClickCarCreator
             {
                 for (int i = 0; i < WheelMeshes.Length; i++)
                 {
-                    GameObject fakeWheel = (GameObject)GameObject.Instantiate(WheelMeshes[i]);
+                    GameObject fakeWheel = GameObject.Instantiate(WheelMeshes[i]);
                     fakeWheel.name = WheelMeshes[i].name + "_fake";
                     fakeWheel.transform.parent = transform;
                     fakeWheel.SetActive(false);
@@ -1185,7 +1180,7 @@ namespace MISANOR.OneClickCarCreator
                     {
                         // The smoke is parented at the car's origin and turned 180 degrees around
                         // Y, and named after the prefab and the car index.
-                        GameObject go = (GameObject)GameObject.Instantiate(carDamageSmokePrefab);
+                        GameObject go = GameObject.Instantiate(carDamageSmokePrefab);
                         carDamageSmoke = go.GetComponent<EllipsoidParticleEmitter>();
                         carDamageSmoke.emit = false;
                         carDamageSmoke.transform.parent = transform;

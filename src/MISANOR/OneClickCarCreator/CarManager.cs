@@ -74,7 +74,7 @@ namespace MISANOR.OneClickCarCreator {
 
                 for (int i = 0; i < numberOfWaypoints; i++) {
                     GameObject newGameObject =
-                                Object.Instantiate(originalWayPointList[0].gameObject) as GameObject;                    
+                                Object.Instantiate(originalWayPointList[0].gameObject);                    
 
 
 
@@ -91,7 +91,7 @@ namespace MISANOR.OneClickCarCreator {
                     // Points sit at equal fractions of the spline's total length. Example: total
                     // length 500 and 200 points place point i at 2.5 × i, so the last sits at
                     // 497.5 and the loop is closed by the link back to point 0.
-                    float divider = (float)splineFunction.TotalLength / numberOfWaypoints;
+                    float divider = splineFunction.TotalLength / numberOfWaypoints;
 
                     
 
@@ -106,9 +106,9 @@ namespace MISANOR.OneClickCarCreator {
 
                     // Reading the renderer's material gives each clone its own material instance,
                     // so the alpha change affects only that clone.
-                    var materialTransparent = newGameObject.GetComponent<Renderer>().material.color;
-                    materialTransparent.a = 0.25F;
-                    newGameObject.GetComponent<Renderer>().material.color = materialTransparent;
+                    var materialColor = newGameObject.GetComponent<Renderer>().material.color;
+                    materialColor.a = 0.25F;
+                    newGameObject.GetComponent<Renderer>().material.color = materialColor;
 
                     this.wayPointList.Add(point);
                 }

@@ -40,9 +40,7 @@ namespace MISANOR.OneClickCarCreator {
         }
 
         bool GetWrongWay() {
-            bool decission = this.lastDistanceToTargetSaved < this.GetDistanceToNextTarget();
-
-            return decission;
+            return this.lastDistanceToTargetSaved < this.GetDistanceToNextTarget();
         }
 
         public float GetDistanceToNextTarget() {

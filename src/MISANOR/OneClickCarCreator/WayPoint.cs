@@ -16,9 +16,9 @@ namespace MISANOR.OneClickCarCreator {
 		public bool hideAnyway = false;
 		public bool showAnyway = false;
 
-		public void NewObjectDetected(GameObject obj){
+		public void NewObjectDetected(GameObject detectedObject){
 
-			CarController controller = obj.GetComponent<CarController> ();
+			CarController controller = detectedObject.GetComponent<CarController> ();
 			if (controller != null && controller.enabled) {
 				NewControlledCarDetected (controller);
 			}

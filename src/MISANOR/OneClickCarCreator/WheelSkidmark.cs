@@ -57,7 +57,7 @@ namespace MISANOR.OneClickCarCreator
                 }
 
                 //Create a new Skidmarks object
-                skidmarks = (Skidmark)Instantiate(skidmarksPrefab);
+                skidmarks = Instantiate(skidmarksPrefab);
                 skidmarks.transform.parent = skidmarksObject.transform; //Oh la la, so chick! :D
             }
             else
