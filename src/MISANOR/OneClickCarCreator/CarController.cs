@@ -13,7 +13,6 @@ using MISANOR.OneClickCarCreator;
 using Solvedor;
 using UnityEngine;
 using Random = UnityEngine.Random;
-using UnityStandardAssets.CrossPlatformInput;
 
 namespace MISANOR.OneClickCarCreator
 {

@@ -98,6 +98,3 @@ namespace MISANOR.OneClickCarCreator
 		}
 	}
 }
-
-// CarController names this namespace; nothing from it is used.
-namespace UnityStandardAssets.CrossPlatformInput { }
