@@ -128,8 +128,6 @@
                 return;
             }
 
-
-
             float distance = Vector3.Distance(this.carController.transform.position, obstacle.transform.position);
 
             float distanceMultiplier = distance;
